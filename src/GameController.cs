@@ -11,7 +11,7 @@ public class LevelGameFactorList {
     public int level;
     public List<GameFactor> factorList = new List<GameFactor>();
 
-    public LevelGameFactorList(int level, GameFactor[] data) {
+    public LevelGameFactorList(int level, params GameFactor[] data) {
         this.level = level;
         if (data != null) {
             factorList = data.ToList();

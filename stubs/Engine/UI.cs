@@ -1,0 +1,95 @@
+// Stand-in for Unity's UI (UnityEngine.UI) and UnityEvent: Text, Image, Button with its onClick
+// listeners, Slider. They hold their values; the console player prints them for `show` and clicks
+// the buttons. Listeners set up in a scene (persistent ones) follow the object when it is cloned.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public abstract class UnityEventBase
+	{
+		// Listeners wired in the scene: copied, with their targets, when the object is cloned.
+		public List<Object> mPersistentTargets = new List<Object>();
+		public List<string> mPersistentMethods = new List<string>();
+		[NonSerialized] public List<UnityAction> mListeners = new List<UnityAction>();
+
+		/// <summary>As a listener set in the editor: the target's method called by name.</summary>
+		public void AddPersistentListener(Object target, string method) { mPersistentTargets.Add(target); mPersistentMethods.Add(method); }
+		public void AddListener(UnityAction call) { (mListeners ??= new List<UnityAction>()).Add(call); }
+		public void RemoveListener(UnityAction call) { mListeners?.Remove(call); }
+		public void RemoveAllListeners() { mListeners?.Clear(); }
+		public void Invoke()
+		{
+			for (int i = 0; i < mPersistentTargets.Count; i++)
+				if (mPersistentTargets[i] is Component c && c) Engine.Call(c, mPersistentMethods[i]);
+			foreach (UnityAction a in (mListeners ?? new List<UnityAction>()).ToArray())
+			{
+				try { a(); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
+		}
+	}
+
+	public class UnityEvent : UnityEventBase { }
+}
+
+namespace UnityEngine.UI
+{
+	public class Graphic : Behaviour
+	{
+		public Color color = Color.white;
+		public bool raycastTarget = true;
+		public Material material;
+		public RectTransform rectTransform => transform as RectTransform;
+	}
+
+	public class MaskableGraphic : Graphic { }
+
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+	public class Text : MaskableGraphic
+	{
+		public string text = "";
+		public int fontSize = 14;
+		public TextAnchor alignment;
+	}
+
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite;
+		public float fillAmount = 1f;
+	}
+
+	public class Selectable : Behaviour
+	{
+		public bool interactable = true;
+		public Graphic targetGraphic;
+		public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } set { targetGraphic = value; } }
+	}
+
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+		/// <summary>A tap on the button: the engine's event system calls this on pointer up.</summary>
+		public bool Press()
+		{
+			if (!isActiveAndEnabled || !interactable) return false;
+			onClick.Invoke();
+			return true;
+		}
+	}
+
+	public class Slider : Selectable
+	{
+		public float minValue, maxValue = 1f;
+		public bool wholeNumbers;
+		float mValue;
+		public float value { get { return mValue; } set { mValue = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue); } }
+		public float normalizedValue => maxValue == minValue ? 0 : (mValue - minValue) / (maxValue - minValue);
+	}
+}
