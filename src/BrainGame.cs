@@ -127,6 +127,7 @@ public class BrainGame
 		BrainGame gameinfo = new BrainGame() 
 		{ 
 			mSceneName = scenename, 
+			mContentPrefabPath = scenename,
 			mGameID = gameid, 
 			mBrainElement = element, 
 			mLevelUpPointTable = levelPointTable,

@@ -55,6 +55,7 @@ public class BrainGameManager : MonoBehaviour {
         // Needs a child named GamePanelTemplate on the canvas carrying a PlayPage.
         GameObject panel = mCanvas.transform.Find("GamePanelTemplate").gameObject;
         PlayPage playPage = panel.GetComponent<PlayPage>();
+        if (GameSession.shared().currentGame != null) playPage.gameContent = GameSession.shared().currentGame.mContentPrefabPath;
         playPage.PlayGame();
     }
 }

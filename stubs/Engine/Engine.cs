@@ -51,6 +51,18 @@ namespace UnityEngine
 			return g;
 		}
 
+		/// <summary>Drops every object, scene, timer and tween: a fresh start (for tests).</summary>
+		public static void Reset()
+		{
+			sRoots.Clear(); sCoroutines.Clear(); sInvokes.Clear(); sDestroys.Clear(); sPendingStart.Clear(); sLater.Clear();
+			DG.Tweening.DOTween.sTweenList.Clear(); DG.Tweening.DOTween.sTweens.Clear();
+			SceneManagement.SceneManager.Reset();
+			PlayerPrefs.Reset();
+			Input.EndFrame();
+			Time.time = 0; Time.frameCount = 0; sFixedTime = 0;
+			Application.isQuitting = false;
+		}
+
 		/// <summary>One frame: Start, fixed steps, Update, Invoke, coroutines, tweens, LateUpdate, destroys.</summary>
 		public static void Step()
 		{

@@ -153,6 +153,7 @@ namespace UnityEngine
 				return sValues;
 			}
 		}
+		internal static void Reset() { sValues = null; }
 		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out string v) ? v : defaultValue;
 		public static void SetString(string key, string value) { Values[key] = value; Save(); }
 		public static bool HasKey(string key) => Values.ContainsKey(key);

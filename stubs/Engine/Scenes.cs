@@ -52,6 +52,8 @@ namespace UnityEngine.SceneManagement
 			sceneLoaded?.Invoke(new Scene(name), LoadSceneMode.Additive);
 		}
 
+		internal static void Reset() { sLoaded.Clear(); sPending.Clear(); sLoadingScene = null; sceneLoaded = null; sceneUnloaded = null; }
+
 		internal static void LoadPending()
 		{
 			var list = sPending.ToList();

@@ -1,0 +1,147 @@
+// The console player: the part of the engine's player that starts the game. It loads the main
+// scene (or one game scene), runs the frames at 60 a second and turns typed commands into taps,
+// drags and key presses; `show` prints the screen as text.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Player
+{
+	static List<Button> sHandles = new List<Button>();
+	static Button sPressed;
+
+	public static int Main(string[] args)
+	{
+		string data = Path.Combine(Directory.GetCurrentDirectory(), "data"), scene = "main";
+		for (int i = 0; i < args.Length; i++)
+		{
+			if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+			else scene = args[i];
+		}
+		Start(data, scene);
+		string line;
+		while (!Application.isQuitting && (line = Console.ReadLine()) != null)
+		{
+			if (line.Trim() == "quit") break;
+			Console.Write(Run(line));
+		}
+		return 0;
+	}
+
+	/// <summary>Chooses the data folder, registers the scenes and loads the first one.</summary>
+	public static void Start(string data, string scene)
+	{
+		Directory.CreateDirectory(data);
+		Application.persistentDataPath = Path.GetFullPath(data);
+		Application.identifier = GameConfig.mGooglePlayAppID;
+		Scenes.Register();
+		SceneManager.LoadNow(scene);
+		Engine.Step();
+	}
+
+	/// <summary>One command; returns what it prints.</summary>
+	public static string Run(string line)
+	{
+		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0) return "";
+		float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
+		switch (w[0])
+		{
+			case "wait": Frames((int)Math.Round(F(1) * 60)); return "";
+			case "show": return Show();
+			case "click": return Click(string.Join(" ", w.Skip(1)));
+			case "tap": Drag(new Vector2(F(1), F(2)), new Vector2(F(1), F(2))); return "";
+			case "drag": Drag(new Vector2(F(1), F(2)), new Vector2(F(3), F(4))); return "";
+			case "key":
+				if (!Enum.TryParse(w[1], true, out KeyCode key)) return "no key " + w[1] + "\n";
+				Input.SetKey(key, true); Frames(1);
+				Input.SetKey(key, false); Frames(1);
+				return "";
+			default: return "commands: wait S, show, click N|PATH, tap X Y, drag X1 Y1 X2 Y2, key NAME, quit\n";
+		}
+	}
+
+	public static void Frames(int n)
+	{
+		for (int i = 0; i < n && !Application.isQuitting; i++) Engine.Step();
+	}
+
+	public static string PathOf(GameObject g) => g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name;
+
+	static Vector2 ScreenPosition(GameObject g)
+	{
+		if (g.transform is RectTransform) return g.transform.position;
+		Camera cam = Camera.main;
+		return cam == null ? (Vector2)g.transform.position : (Vector2)cam.WorldToScreenPoint(g.transform.position);
+	}
+
+	/// <summary>Each active object: path, handle of a button, text, colour, screen position.</summary>
+	public static string Show()
+	{
+		var sb = new System.Text.StringBuilder();
+		sHandles = new List<Button>();
+		foreach (GameObject g in Engine.AllObjects().Where(o => o.activeInHierarchy))
+		{
+			sb.Append(PathOf(g));
+			Button b = g.GetComponent<Button>();
+			if (b != null && b.isActiveAndEnabled) { sHandles.Add(b); sb.Append(" [" + sHandles.Count + "]"); }
+			Text t = g.GetComponent<Text>();
+			if (t != null && t.enabled) sb.Append(" \"" + t.text.Replace("\n", "\\n") + "\"");
+			Graphic gr = g.GetComponent<Graphic>();
+			Renderer r = g.GetComponent<Renderer>();
+			if (gr is Image) sb.Append(" " + gr.color);
+			else if (r != null) sb.Append(" " + r.sharedMaterial.color);
+			Slider s = g.GetComponent<Slider>();
+			if (s != null) sb.Append(" value " + s.value.ToString("0.##", CultureInfo.InvariantCulture) + "/" + s.maxValue.ToString("0.##", CultureInfo.InvariantCulture));
+			Vector2 p = ScreenPosition(g);
+			sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0},{1:0})\n", p.x, p.y));
+		}
+		return sb.ToString();
+	}
+
+	/// <summary>Presses a button by its handle from the last show, or by its path.</summary>
+	public static string Click(string which)
+	{
+		Button b = int.TryParse(which, out int n) ? sHandles.ElementAtOrDefault(n - 1)
+			: Engine.AllObjects().Where(g => g.activeInHierarchy && PathOf(g) == which).Select(g => g.GetComponent<Button>()).FirstOrDefault(x => x != null);
+		if (b == null || !b) return "no button " + which + "\n";
+		Vector2 p = b.transform.position;
+		Drag(p, p);
+		return "";
+	}
+
+	/// <summary>Mouse down at a, moves to b over frames, up at b. As the engine's event system, a
+	/// press and release on the same button (the topmost graphic under the pointer) clicks it.</summary>
+	static void Drag(Vector2 a, Vector2 b)
+	{
+		Input.mousePosition = a;
+		Input.SetMouseButton(true);
+		sPressed = ButtonAt(a);
+		Frames(1);
+		int steps = a == b ? 1 : 10;
+		for (int i = 1; i <= steps; i++)
+		{
+			Input.mousePosition = Vector2.Lerp(a, b, i / (float)steps);
+			Frames(1);
+		}
+		Input.SetMouseButton(false);
+		if (sPressed != null && sPressed == ButtonAt(b)) sPressed.Press();
+		Frames(1);
+	}
+
+	static Button ButtonAt(Vector2 p)
+	{
+		Graphic top = null;
+		foreach (GameObject g in Engine.AllObjects().Where(o => o.activeInHierarchy))
+		{
+			Graphic gr = g.GetComponent<Graphic>();
+			if (gr != null && gr.enabled && gr.raycastTarget && RectTransformUtility.RectangleContainsScreenPoint((RectTransform)g.transform, p)) top = gr;
+		}
+		return top == null ? null : top.GetComponentInParent<Button>();
+	}
+}

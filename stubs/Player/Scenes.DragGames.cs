@@ -1,0 +1,5 @@
+// placeholder
+public static partial class Scenes
+{
+	static void DragGames() { }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the console player on a fresh engine and a new data folder, and runs its commands.</summary>
+public static class Harness
+{
+	/// <summary>The game's singletons that a new run of the program would not have.</summary>
+	static readonly (Type type, string field)[] sSingletons =
+	{
+		(typeof(GameManager), "instance"), (typeof(BrainGameManager), "instance"), (typeof(GameSession), "instance"),
+		(typeof(AudioManager), "instance"), (typeof(AdsManager), "instance"), (typeof(GameRecordManager), "instance"),
+		(typeof(LocalNotificationManager), "instance"), (typeof(SocialManager), "mInit"), (typeof(SocialManager), "mAuthing"),
+	};
+
+	public static string NewData() => Directory.CreateTempSubdirectory("braintime-test-").FullName;
+
+	/// <summary>Starts the scene as the program does; the data folder is new unless one is given.</summary>
+	public static string Start(string scene = "main", string data = null)
+	{
+		data ??= NewData();
+		Engine.Reset();
+		foreach (var (type, field) in sSingletons)
+		{
+			FieldInfo f = type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+			f?.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+		}
+		Player.Start(data, scene);
+		return data;
+	}
+
+	/// <summary>Runs player commands, one a line; returns what they print.</summary>
+	public static string Run(params string[] commands) => string.Concat(commands.Select(Player.Run));
+
+	public static T Find<T>() where T : Component => Engine.AllObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+}
