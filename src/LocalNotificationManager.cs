@@ -1,4 +1,5 @@
 using UnityEngine;
+using Unity.Notifications.Android;
 
 public class LocalNotificationManager : MonoBehaviour {
 
@@ -13,6 +14,17 @@ public class LocalNotificationManager : MonoBehaviour {
         instance = this;
     }
 
+    /// <summary>
+    /// Cancels what was scheduled and, unless notifications are off, schedules a reminder a day later.
+    /// </summary>
     public void UpdateNotification() {
+        AndroidNotificationCenter.CancelAllScheduledNotifications();
+        if (!GameManager.instance.gameData.disableLocalNotification) {
+            AndroidNotification notification = new AndroidNotification();
+            notification.Title = GameString.getString("TEXT_LOCAL_NOTIFICATION_TITLE");
+            notification.Text = GameString.getString("TEXT_LOCAL_NOTIFICATION_BODY");
+            notification.FireTime = System.DateTime.Now.AddDays(1);
+            AndroidNotificationCenter.SendNotification(notification, "braintime");
+        }
     }
 }

@@ -58,6 +58,7 @@ namespace UnityEngine
 			DG.Tweening.DOTween.sTweenList.Clear(); DG.Tweening.DOTween.sTweens.Clear();
 			SceneManagement.SceneManager.Reset();
 			PlayerPrefs.Reset();
+			Unity.Notifications.Android.AndroidNotificationCenter.CancelAllScheduledNotifications();
 			Input.EndFrame();
 			Time.time = 0; Time.frameCount = 0; sFixedTime = 0;
 			Application.isQuitting = false;

@@ -101,6 +101,8 @@ public static class Player
 			Vector2 p = ScreenPosition(g);
 			sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0},{1:0})\n", p.x, p.y));
 		}
+		foreach (var n in Unity.Notifications.Android.AndroidNotificationCenter.Scheduled)
+			sb.Append("notification: " + n.Title + ": " + n.Text + " at " + n.FireTime.ToString("yyyy-MM-dd HH:mm") + "\n");
 		return sb.ToString();
 	}
 
