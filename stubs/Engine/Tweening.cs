@@ -86,8 +86,8 @@ namespace DG.Tweening
 			foreach (var item in mItems.ToList())
 			{
 				if (time < item.at) continue;
-				if (item.callback != null) { mItems.Remove(item); item.callback(); }
-				else if (item.tween.Goto(time - item.at)) mItems.Remove(item);
+				if (item.callback != null) { mItems.Remove(item); DOTween.Call(item.callback); }
+				else if (DOTween.Run(item.tween, time - item.at)) mItems.Remove(item);
 			}
 		}
 
@@ -116,11 +116,24 @@ namespace DG.Tweening
 		static void Update()
 		{
 			foreach (var (tween, born) in sTweenList.ToList())
-				if (!sTweens.Contains(tween) || tween.Goto(Time.time - born))
+				if (!sTweens.Contains(tween) || Run(tween, Time.time - born))
 				{
 					sTweenList.Remove((tween, born));
 					sTweens.Remove(tween);
 				}
+		}
+
+		/// <summary>An exception in a tween's callback is logged and ends that tween; the frame goes on.</summary>
+		internal static bool Run(Tween tween, float time)
+		{
+			try { return tween.Goto(time); }
+			catch (Exception e) { Debug.LogException(e); tween.mKilled = true; return true; }
+		}
+
+		internal static void Call(TweenCallback callback)
+		{
+			try { callback(); }
+			catch (Exception e) { Debug.LogException(e); }
 		}
 
 		internal static T Start<T>(T tween) where T : Tween
