@@ -14,17 +14,18 @@ namespace UnityEngine.Events
 		// Listeners wired in the scene: copied, with their targets, when the object is cloned.
 		public List<Object> mPersistentTargets = new List<Object>();
 		public List<string> mPersistentMethods = new List<string>();
+		public List<object> mPersistentArgs = new List<object>();
 		[NonSerialized] public List<UnityAction> mListeners = new List<UnityAction>();
 
-		/// <summary>As a listener set in the editor: the target's method called by name.</summary>
-		public void AddPersistentListener(Object target, string method) { mPersistentTargets.Add(target); mPersistentMethods.Add(method); }
+		/// <summary>As a listener set in the editor: the target's method called by name, with its one argument if given.</summary>
+		public void AddPersistentListener(Object target, string method, object arg = null) { mPersistentTargets.Add(target); mPersistentMethods.Add(method); mPersistentArgs.Add(arg); }
 		public void AddListener(UnityAction call) { (mListeners ??= new List<UnityAction>()).Add(call); }
 		public void RemoveListener(UnityAction call) { mListeners?.Remove(call); }
 		public void RemoveAllListeners() { mListeners?.Clear(); }
 		public void Invoke()
 		{
 			for (int i = 0; i < mPersistentTargets.Count; i++)
-				if (mPersistentTargets[i] is Component c && c) Engine.Call(c, mPersistentMethods[i]);
+				if (mPersistentTargets[i] is Component c && c) Engine.Call(c, mPersistentMethods[i], mPersistentArgs[i]);
 			foreach (UnityAction a in (mListeners ?? new List<UnityAction>()).ToArray())
 			{
 				try { a(); }
