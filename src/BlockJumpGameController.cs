@@ -158,7 +158,7 @@ public class BlockJumpGameController : GameController {
 
     public void OnPlayerTriggered(GameObject obj, Collider col) {
 
-        ItemBlock block = col.gameObject.GetComponent<ItemBlock>();
+        BlockJumpLandItem block = col.gameObject.GetComponent<BlockJumpLandItem>();
         // A matching colour gives +10 and a mismatch gives -10, with a short flash; the block is
         // destroyed either way, so it counts only once.
         if (block.blockType == mPlayer.blockType) {
