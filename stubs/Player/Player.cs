@@ -96,6 +96,8 @@ public static class Player
 			Renderer r = g.GetComponent<Renderer>();
 			if (gr is Image) sb.Append(" " + gr.color);
 			else if (r != null) sb.Append(" " + r.sharedMaterial.color);
+			MeshFilter m = g.GetComponent<MeshFilter>();
+			if (m != null && m.sharedMesh != null) sb.Append(" mesh of " + m.sharedMesh.vertices.Length + " points");
 			Slider s = g.GetComponent<Slider>();
 			if (s != null) sb.Append(" value " + s.value.ToString("0.##", CultureInfo.InvariantCulture) + "/" + s.maxValue.ToString("0.##", CultureInfo.InvariantCulture));
 			Vector2 p = ScreenPosition(g);
