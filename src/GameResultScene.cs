@@ -70,7 +70,7 @@ public class GameResultScene : BaseScene
         // send score to gamecenter
         SocialManager.SendScore(game.mLeaderboardID, game.mFinalScore, null);
         // send brainscore to gamecenter
-        SocialManager.SendScore("YOUR_BRAINSCORE_LEADERBOARD_ID", GameRecordManager.shared().GetHighBrainScore().brainscore, null);
+        SocialManager.SendScore(SocialManager.mBrainScoreLeaderboard, GameRecordManager.shared().GetHighBrainScore().brainscore, null);
 
         color = GameUtils.hexToColor(game.mGameColor);
         mResultPanel.SetActive(true);
