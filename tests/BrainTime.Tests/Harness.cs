@@ -18,7 +18,19 @@ public static class Harness
 		(typeof(LocalNotificationManager), "instance"), (typeof(SocialManager), "mInit"), (typeof(SocialManager), "mAuthing"),
 	};
 
-	public static string NewData() => Directory.CreateTempSubdirectory("braintime-test-").FullName;
+	static readonly System.Collections.Generic.List<string> sFolders = new System.Collections.Generic.List<string>();
+
+	static Harness()
+	{
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => sFolders.ForEach(d => Directory.Delete(d, true));
+	}
+
+	public static string NewData()
+	{
+		string d = Directory.CreateTempSubdirectory("braintime-test-").FullName;
+		sFolders.Add(d);
+		return d;
+	}
 
 	/// <summary>Starts the scene as the program does; the data folder is new unless one is given.</summary>
 	public static string Start(string scene = "main", string data = null)
