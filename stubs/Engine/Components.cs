@@ -46,14 +46,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
 	public class Canvas : Behaviour
 	{
 		public float scaleFactor = 1f;
-		public RenderMode renderMode;
-		public Camera worldCamera;
-		public int sortingOrder;
 	}
 
 	public static class RectTransformUtility
@@ -72,18 +67,13 @@ namespace UnityEngine
 			worldPoint = ToWorld(screenPoint, cam, rect.position.z);
 			return true;
 		}
-		public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
-		{
-			localPoint = rect.InverseTransformPoint(ToWorld(screenPoint, cam, rect.position.z));
-			return true;
-		}
 	}
 
 	public class Material : Object
 	{
 		public Color color = Color.white;
 		public Material() { }
-		public Material(Material source) { color = source.color; name = source.name; }
+		public Material(Material source) { color = source.color; }
 	}
 
 	public class Renderer : Component
@@ -99,7 +89,6 @@ namespace UnityEngine
 		}
 	}
 	public class MeshRenderer : Renderer { }
-	public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
 
 	public class Mesh : Object
 	{
@@ -107,8 +96,6 @@ namespace UnityEngine
 		public Vector2[] uv = new Vector2[0];
 		public int[] triangles = new int[0];
 		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
-		public void RecalculateNormals() { }
-		public void RecalculateBounds() { }
 	}
 
 	public class MeshFilter : Component
@@ -118,7 +105,6 @@ namespace UnityEngine
 	}
 
 	public class Sprite : Object { }
-	public class Texture2D : Object { public int width, height; }
 
 	public class Collider : Component
 	{
@@ -151,10 +137,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 		public Transform transform => collider?.transform;
-		public Rigidbody rigidbody => collider?.GetComponent<Rigidbody>();
 	}
 
 	public static class Physics
@@ -169,7 +152,7 @@ namespace UnityEngine
 			foreach (Collider c in Active)
 			{
 				if (c.isTrigger || !c.Bounds(out Vector3 min, out Vector3 max)) continue;
-				if (Slab(ray, min, max, out float d) && d <= best) { best = d; hit = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) }; }
+				if (Slab(ray, min, max, out float d) && d <= best) { best = d; hit = new RaycastHit { collider = c }; }
 			}
 			return hit.collider != null;
 		}
@@ -197,12 +180,7 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			var bodies = Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToList();
-			foreach (Rigidbody b in bodies)
-			{
-				if (b.isKinematic) continue;
-				if (b.useGravity) b.velocity += new Vector3(0, -9.81f, 0) * Time.fixedDeltaTime;
-				b.transform.position += b.velocity * Time.fixedDeltaTime;
-			}
+			foreach (Rigidbody b in bodies) b.transform.position += b.velocity * Time.fixedDeltaTime;
 			var colliders = Active.ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			foreach (Rigidbody b in bodies)
@@ -230,8 +208,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public bool useGravity;
-		public bool isKinematic;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public void MovePosition(Vector3 p) { transform.position = p; }
 	}
@@ -241,7 +217,6 @@ namespace UnityEngine
 		readonly Dictionary<string, object> mParameters = new Dictionary<string, object>();
 		public void SetBool(string name, bool value) { mParameters[name] = value; }
 		public bool GetBool(string name) => mParameters.TryGetValue(name, out object v) && (bool)v;
-		public void SetTrigger(string name) { mParameters[name] = true; }
 	}
 
 	public class AudioClip : Object
@@ -254,11 +229,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop, mute;
-		public float volume = 1f;
 		[NonSerialized] float mEnd = -1;
 		public bool isPlaying => clip != null && mEnd >= 0 && (loop || Time.time < mEnd);
 		public void Play() { mEnd = clip == null ? -1 : Time.time + clip.length; }
-		public void Stop() { mEnd = -1; }
-		public void PlayOneShot(AudioClip c) { }
 	}
 }

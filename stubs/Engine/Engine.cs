@@ -14,7 +14,7 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> sRoots = new List<GameObject>();
 		static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
-		static readonly List<(MonoBehaviour owner, string method, float due, float repeat)> sInvokes = new List<(MonoBehaviour, string, float, float)>();
+		static readonly List<(MonoBehaviour owner, string method, float due)> sInvokes = new List<(MonoBehaviour, string, float)>();
 		static readonly List<(Object obj, float due)> sDestroys = new List<(Object, float)>();
 		static readonly List<Behaviour> sPendingStart = new List<Behaviour>();
 		static List<Action> sLater = new List<Action>();
@@ -55,7 +55,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			sRoots.Clear(); sCoroutines.Clear(); sInvokes.Clear(); sDestroys.Clear(); sPendingStart.Clear(); sLater.Clear();
-			DG.Tweening.DOTween.sTweenList.Clear(); DG.Tweening.DOTween.sTweens.Clear();
+			DG.Tweening.DOTween.sTweenList.Clear();
 			SceneManagement.SceneManager.Reset();
 			PlayerPrefs.Reset();
 			Unity.Notifications.Android.AndroidNotificationCenter.CancelAllScheduledNotifications();
@@ -109,11 +109,6 @@ namespace UnityEngine
 			foreach (GameObject g in AllObjects().ToList())
 				foreach (Behaviour b in g.mComponents.OfType<Behaviour>().ToList())
 					if (b.mStarted && !b.mDestroyed && b.isActiveAndEnabled) Call(b, message);
-		}
-
-		public static void SendMessage(GameObject g, string message)
-		{
-			foreach (Behaviour b in g.mComponents.OfType<Behaviour>().ToList()) Call(b, message);
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name)
@@ -248,9 +243,7 @@ namespace UnityEngine
 
 		// Invoke
 
-		internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat) { sInvokes.Add((owner, method, Time.time + time, repeat)); }
-		internal static void CancelInvoke(MonoBehaviour owner, string method) { sInvokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string method) => sInvokes.Any(i => ReferenceEquals(i.owner, owner) && i.method == method);
+		internal static void Invoke(MonoBehaviour owner, string method, float time) { sInvokes.Add((owner, method, Time.time + time)); }
 
 		static void RunInvokes()
 		{
@@ -259,7 +252,6 @@ namespace UnityEngine
 				if (i.owner.mDestroyed) { sInvokes.Remove(i); continue; }
 				if (Time.time < i.due - 1e-4f) continue;
 				sInvokes.Remove(i);
-				if (i.repeat >= 0) sInvokes.Add((i.owner, i.method, i.due + i.repeat, i.repeat));
 				Call(i.owner, i.method);
 			}
 		}
@@ -292,7 +284,7 @@ namespace UnityEngine
 		static void DestroyComponent(Component c)
 		{
 			if (c is Behaviour b && b.mAwake) Call(b, "OnDestroy");
-			if (c is MonoBehaviour mb) { StopCoroutines(mb, x => true); CancelInvoke(mb, null); }
+			if (c is MonoBehaviour mb) { StopCoroutines(mb, x => true); sInvokes.RemoveAll(i => ReferenceEquals(i.owner, mb)); }
 			c.mDestroyed = true;
 		}
 
@@ -343,7 +335,7 @@ namespace UnityEngine
 					bool engine = type.Assembly == typeof(Engine).Assembly;
 					if (f.IsInitOnly || f.IsNotSerialized || (engine && f.DeclaringType == typeof(Component))) continue;
 					if (engine && f.DeclaringType == typeof(Transform) && (f.Name == "mParent" || f.Name == "mChildren")) continue;
-					if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if (!engine && !f.IsPublic) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
 		}

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's object model: Object (a destroyed object equals null and is false),
 // GameObject with its active flags and components, Component, Behaviour and MonoBehaviour with
-// coroutines and Invoke, and the attributes the scripts carry.
+// coroutines and Invoke, and Invoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,8 +28,6 @@ namespace UnityEngine
 		public override string ToString() => name;
 
 		public static void Destroy(Object obj, float t = 0f) { if (!(obj is null)) Engine.DestroyLater(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (!(obj is null)) Engine.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
@@ -47,7 +45,6 @@ namespace UnityEngine
 			t.position = position; t.rotation = rotation;
 			return copy;
 		}
-		public static T FindObjectOfType<T>() where T : Object => Engine.AllObjects().SelectMany(g => g.mComponents).OfType<T>().FirstOrDefault(c => c);
 	}
 
 	public sealed class GameObject : Object
@@ -126,10 +123,6 @@ namespace UnityEngine
 			}
 			return default;
 		}
-
-		public static GameObject Find(string name) => Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-		public static GameObject FindWithTag(string tag) => Engine.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-		public void SendMessage(string method) => Engine.SendMessage(this, method);
 	}
 
 	public class Component : Object
@@ -145,7 +138,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive = false) => mGameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => mGameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => mGameObject.GetComponentInParent<T>();
-		public void SendMessage(string method) => Engine.SendMessage(mGameObject, method);
 	}
 
 	public class Behaviour : Component
@@ -200,20 +192,7 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.mStack.Contains(routine)); }
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.mMethod == methodName); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
-		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time, -1); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
-		public static void print(object message) { Debug.Log(message); }
+		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
 	}
 
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tip) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
 }

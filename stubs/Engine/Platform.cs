@@ -16,12 +16,10 @@ namespace UnityEngine
 		public static float time;
 		public static float deltaTime = 1f / 60f;
 		public static float fixedDeltaTime = 0.02f;
-		public static float timeScale = 1f;
 		public static int frameCount;
-		public static float realtimeSinceStartup => time;
 	}
 
-	public enum KeyCode { None, Escape, LeftArrow, RightArrow, UpArrow, DownArrow, Space, Return, S }
+	public enum KeyCode { Escape, LeftArrow, RightArrow, S }
 
 	/// <summary>Mouse and keys as the player feeds them; the Down/Up states last one frame.</summary>
 	public static class Input
@@ -43,14 +41,11 @@ namespace UnityEngine
 		}
 		internal static void EndFrame() { sMouseDown = sMouseUp = false; sKeysDown.Clear(); sKeysUp.Clear(); }
 
-		public static bool GetMouseButton(int button) => button == 0 && sMouse;
 		public static bool GetMouseButtonDown(int button) => button == 0 && sMouseDown;
 		public static bool GetMouseButtonUp(int button) => button == 0 && sMouseUp;
-		public static bool GetKey(KeyCode key) => sKeys.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => sKeysDown.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => sKeysUp.Contains(key);
 		public static bool GetKeyDown(string name) => Enum.TryParse(name, true, out KeyCode k) && GetKeyDown(k);
-		public static int touchCount => 0;
 	}
 
 	public static class Debug
@@ -61,8 +56,7 @@ namespace UnityEngine
 		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
 	}
 
-	public enum SystemLanguage { English, Korean, Japanese, Chinese, French, German, Spanish, Unknown }
-	public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
+	public enum SystemLanguage { English, Korean }
 
 	public static class Application
 	{
@@ -71,10 +65,7 @@ namespace UnityEngine
 		public static string version = "1.0";
 		public static string identifier = "";
 		public static int targetFrameRate;
-		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static bool isQuitting;
-		public static event Action quitting;
-		public static readonly List<string> openedURLs = new List<string>();
 
 		/// <summary>From the machine's LANG: ko_* is Korean.</summary>
 		public static SystemLanguage systemLanguage
@@ -82,12 +73,12 @@ namespace UnityEngine
 			get
 			{
 				string lang = Environment.GetEnvironmentVariable("LANG") ?? "";
-				return lang.StartsWith("ko") ? SystemLanguage.Korean : lang.StartsWith("ja") ? SystemLanguage.Japanese : SystemLanguage.English;
+				return lang.StartsWith("ko") ? SystemLanguage.Korean : SystemLanguage.English;
 			}
 		}
 
-		public static void OpenURL(string url) { openedURLs.Add(url); Console.WriteLine("[OpenURL] " + url); }
-		public static void Quit() { isQuitting = true; Console.WriteLine("[Application] quit"); quitting?.Invoke(); }
+		public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
+		public static void Quit() { isQuitting = true; Console.WriteLine("[Application] quit"); }
 
 		/// <summary>Writes a blank PNG of the screen's size (times superSize).</summary>
 		public static void CaptureScreenshot(string filename, int superSize = 1)
@@ -131,8 +122,7 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		public static string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-		public static int level = 5;
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
 	}
 
 	/// <summary>Kept as JSON in playerprefs.json in the data folder, written on every change.</summary>
@@ -156,9 +146,8 @@ namespace UnityEngine
 		internal static void Reset() { sValues = null; }
 		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out string v) ? v : defaultValue;
 		public static void SetString(string key, string value) { Values[key] = value; Save(); }
-		public static bool HasKey(string key) => Values.ContainsKey(key);
 		public static void DeleteAll() { Values.Clear(); Save(); }
-		public static void Save() { Directory.CreateDirectory(Application.persistentDataPath); File.WriteAllText(sPath, JsonSerializer.Serialize(Values)); }
+		static void Save() { Directory.CreateDirectory(Application.persistentDataPath); File.WriteAllText(sPath, JsonSerializer.Serialize(Values)); }
 	}
 
 	/// <summary>The Android bridge: only what the package-manager walk uses. The list holds this app alone.</summary>

@@ -13,8 +13,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name;
 		public Scene(string name) { this.name = name; }
-		public bool isLoaded => SceneManager.sLoaded.Contains(name);
-		public bool IsValid() => name != null;
 	}
 
 	public static class SceneManager
@@ -23,12 +21,10 @@ namespace UnityEngine.SceneManagement
 		internal static readonly List<string> sLoaded = new List<string>();
 		static readonly Dictionary<string, Action> sBuilders = new Dictionary<string, Action>();
 		static readonly List<string> sPending = new List<string>();
-		public static event Action<Scene, LoadSceneMode> sceneLoaded;
 		public static event Action<Scene> sceneUnloaded;
 
 		/// <summary>The player's scenes: a builder makes the scene's objects in code.</summary>
 		public static void Register(string name, Action builder) { sBuilders[name] = builder; }
-		public static int sceneCount => sLoaded.Count;
 
 		public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single)
 		{
@@ -49,10 +45,9 @@ namespace UnityEngine.SceneManagement
 			sLoaded.Add(name);
 			try { Engine.Build(sBuilders[name]); }
 			finally { sLoadingScene = outer ?? sLoaded[0]; }
-			sceneLoaded?.Invoke(new Scene(name), LoadSceneMode.Additive);
 		}
 
-		internal static void Reset() { sLoaded.Clear(); sPending.Clear(); sLoadingScene = null; sceneLoaded = null; sceneUnloaded = null; }
+		internal static void Reset() { sLoaded.Clear(); sPending.Clear(); sLoadingScene = null; sceneUnloaded = null; }
 
 		internal static void LoadPending()
 		{
@@ -75,17 +70,12 @@ namespace UnityEngine.SceneManagement
 			foreach (GameObject g in Engine.sRoots.Where(r => r.mScene == name).ToList()) Engine.DestroyNow(g);
 			sceneUnloaded?.Invoke(new Scene(name));
 		}
-
-		public static Scene GetActiveScene() => new Scene(sLoaded.FirstOrDefault());
 	}
 }
 
 namespace UnityEngine
 {
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone => true;
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	public static class Resources
 	{
@@ -95,6 +85,5 @@ namespace UnityEngine
 		public static void Add(string path, Object asset) { sAssets[path] = asset; }
 		public static Object Load(string path) => sAssets.TryGetValue(path, out Object o) ? o : null;
 		public static Object Load(string path, Type type) => Load(path) is Object o && type.IsInstanceOfType(o) ? o : null;
-		public static T Load<T>(string path) where T : Object => Load(path) as T;
 	}
 }

@@ -56,7 +56,6 @@ namespace GooglePlayGames
 	public class PlayGamesPlatform : ISocialPlatform, ILocalUser
 	{
 		public static PlayGamesPlatform Instance => (PlayGamesPlatform)Social.Active;
-		public static bool DebugLogEnabled;
 		public static PlayGamesPlatform Activate() => Instance;
 
 		public ILocalUser localUser => this;

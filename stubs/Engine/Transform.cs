@@ -32,11 +32,8 @@ namespace UnityEngine
 			get { return mParent is null ? localRotation : mParent.rotation * localRotation; }
 			set { localRotation = mParent is null ? value : Quaternion.Inverse(mParent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale => mParent is null ? localScale : Vector3.Scale(mParent.lossyScale, localScale);
-		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * Vector3.right;
 		public Vector3 forward => rotation * Vector3.forward;
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -51,10 +48,6 @@ namespace UnityEngine
 			return new Vector3(Div(q.x, localScale.x), Div(q.y, localScale.y), Div(q.z, localScale.z));
 		}
 		static float Div(float a, float b) => b == 0 ? 0 : a / b;
-
-		public void Translate(Vector3 v) { position += v; }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -89,11 +82,6 @@ namespace UnityEngine
 			return t;
 		}
 		public void SetAsLastSibling() { if (!(mParent is null)) { mParent.mChildren.Remove(this); mParent.mChildren.Add(this); } }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetSiblingIndex(int index) { if (!(mParent is null)) { mParent.mChildren.Remove(this); mParent.mChildren.Insert(System.Math.Clamp(index, 0, mParent.mChildren.Count), this); } }
-		public int GetSiblingIndex() => mParent is null ? 0 : mParent.mChildren.IndexOf(this);
-		public bool IsChildOf(Transform p) => ReferenceEquals(this, p) || (!(mParent is null) && mParent.IsChildOf(p));
-		public void DetachChildren() { foreach (Transform c in mChildren.ToList()) c.SetParent(null); }
 	}
 
 	public class RectTransform : Transform
@@ -151,24 +139,6 @@ namespace UnityEngine
 				sizeDelta += d;
 				anchoredPosition += Vector2.Scale(d, pivot);
 			}
-		}
-
-		public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-		{
-			Rect pr = ParentRect;
-			if (axis == Axis.Horizontal) sizeDelta.x = size - pr.width * (anchorMax.x - anchorMin.x);
-			else sizeDelta.y = size - pr.height * (anchorMax.y - anchorMin.y);
-		}
-		public enum Axis { Horizontal, Vertical }
-
-		/// <summary>World corners: bottom-left, top-left, top-right, bottom-right.</summary>
-		public void GetWorldCorners(Vector3[] corners)
-		{
-			Rect r = rect;
-			corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-			corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-			corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-			corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
 		}
 	}
 }

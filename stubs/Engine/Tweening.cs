@@ -9,23 +9,21 @@ using UnityEngine;
 namespace DG.Tweening
 {
 	public delegate void TweenCallback();
-	public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InBack, OutBack, InOutBack }
+	public enum Ease { Linear, OutQuad, OutBack }
 	public enum LoopType { Restart, Yoyo, Incremental }
-	public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+	public enum RotateMode { Fast, LocalAxisAdd }
 
 	public class Tween
 	{
 		internal Transform mTarget;
-		internal float mDuration, mDelay, mElapsed, mOvershoot = 1.70158f;
+		internal float mDuration, mDelay, mOvershoot = 1.70158f;
 		internal int mLoops = 1;
 		internal LoopType mLoopType;
 		internal Ease mEase = Ease.OutQuad;
 		internal TweenCallback mOnComplete;
 		internal Action mOnStart;
 		internal Action<int, float> mApply;
-		internal bool mStarted, mKilled, mInSequence;
-
-		internal float FullDuration => mLoops < 0 ? float.PositiveInfinity : mDelay + mDuration * mLoops;
+		internal bool mStarted, mKilled;
 
 		/// <summary>Moves to this time from the tween's creation; true when it has ended.</summary>
 		internal bool Goto(float time)
@@ -52,75 +50,45 @@ namespace DG.Tweening
 			switch (mEase)
 			{
 				case Ease.Linear: return x;
-				case Ease.InQuad: return x * x;
-				case Ease.InOutQuad: return x < 0.5f ? 2 * x * x : 1 - 2 * (1 - x) * (1 - x);
-				case Ease.InCubic: return x * x * x;
-				case Ease.OutCubic: return 1 - (1 - x) * (1 - x) * (1 - x);
-				case Ease.InBack: return x * x * ((s + 1) * x - s);
 				case Ease.OutBack: x -= 1; return x * x * ((s + 1) * x + s) + 1;
-				case Ease.InOutBack: return x < 0.5f ? 2 * x * x * ((s * 1.525f + 1) * 2 * x - s * 1.525f) : 1 + 2 * (x - 1) * (x - 1) * ((s * 1.525f + 1) * 2 * (x - 1) + s * 1.525f);
 				default: return 1 - (1 - x) * (1 - x);
 			}
 		}
 
-		public void Kill(bool complete = false) { if (!mKilled && complete) mApply?.Invoke(0, 1f); mKilled = true; if (complete) mOnComplete?.Invoke(); }
 		public void Play() { }
-		public bool IsActive() => !mKilled;
 	}
 
 	public class Tweener : Tween { }
 
+	/// <summary>Callbacks and intervals in a row, run on the frame clock.</summary>
 	public sealed class Sequence : Tween
 	{
-		readonly List<(float at, Tween tween, TweenCallback callback)> mItems = new List<(float, Tween, TweenCallback)>();
-		float mEnd;
+		readonly List<(float at, TweenCallback callback)> mItems = new List<(float, TweenCallback)>();
 
 		internal Sequence()
 		{
 			mEase = Ease.Linear;
-			mApply = (loop, f) => Run(f * mDuration);
-		}
-
-		void Run(float time)
-		{
-			foreach (var item in mItems.ToList())
+			mApply = (loop, f) =>
 			{
-				if (time < item.at) continue;
-				if (item.callback != null) { mItems.Remove(item); DOTween.Call(item.callback); }
-				else if (DOTween.Run(item.tween, time - item.at)) mItems.Remove(item);
-			}
+				foreach (var item in mItems.ToList())
+					if (f * mDuration >= item.at) { mItems.Remove(item); DOTween.Call(item.callback); }
+			};
 		}
 
-		void Add(float at, Tween tween, TweenCallback callback)
-		{
-			if (tween != null) { DOTween.sTweens.Remove(tween); tween.mInSequence = true; }
-			mItems.Add((at, tween, callback));
-			mDuration = Math.Max(mDuration, at + (tween?.FullDuration ?? 0));
-		}
-
-		public Sequence Append(Tween t) { Add(mEnd, t, null); mEnd += t.FullDuration; return this; }
-		public Sequence Join(Tween t) { Add(mEnd - (mItems.LastOrDefault().tween?.FullDuration ?? 0), t, null); return this; }
-		public Sequence Insert(float at, Tween t) { Add(at, t, null); return this; }
-		public Sequence AppendInterval(float interval) { mEnd += interval; mDuration = Math.Max(mDuration, mEnd); return this; }
-		public Sequence AppendCallback(TweenCallback callback) { Add(mEnd, null, callback); return this; }
-		public Sequence InsertCallback(float at, TweenCallback callback) { Add(at, null, callback); return this; }
+		public Sequence AppendInterval(float interval) { mDuration += interval; return this; }
+		public Sequence AppendCallback(TweenCallback callback) { mItems.Add((mDuration, callback)); return this; }
 	}
 
 	public static class DOTween
 	{
 		internal static readonly List<(Tween tween, float born)> sTweenList = new List<(Tween, float)>();
-		internal static readonly HashSet<Tween> sTweens = new HashSet<Tween>();
 
 		static DOTween() { Engine.OnUpdate += Update; }
 
 		static void Update()
 		{
 			foreach (var (tween, born) in sTweenList.ToList())
-				if (!sTweens.Contains(tween) || Run(tween, Time.time - born))
-				{
-					sTweenList.Remove((tween, born));
-					sTweens.Remove(tween);
-				}
+				if (Run(tween, Time.time - born)) sTweenList.Remove((tween, born));
 		}
 
 		/// <summary>An exception in a tween's callback is logged and ends that tween; the frame goes on.</summary>
@@ -138,19 +106,17 @@ namespace DG.Tweening
 
 		internal static T Start<T>(T tween) where T : Tween
 		{
-			sTweens.Add(tween);
 			sTweenList.Add((tween, Time.time + Time.deltaTime));
 			return tween;
 		}
 
 		public static Sequence Sequence() => Start(new Sequence());
 
-		public static int Kill(object target, bool complete = false)
+		/// <summary>Stops the target's tweens without completing them.</summary>
+		internal static void Kill(object target)
 		{
-			int n = 0;
-			foreach (var (tween, born) in sTweenList.ToList())
-				if (ReferenceEquals(tween.mTarget, target) && sTweens.Contains(tween)) { tween.Kill(complete); sTweens.Remove(tween); n++; }
-			return n;
+			foreach (var (tween, born) in sTweenList)
+				if (ReferenceEquals(tween.mTarget, target)) tween.mKilled = true;
 		}
 	}
 
@@ -165,19 +131,18 @@ namespace DG.Tweening
 
 	public static class ShortcutExtensions
 	{
-		static Tweener Vector(Transform target, float duration, Func<Vector3> get, Action<Vector3> set, Func<Vector3, Vector3> end)
+		static Tweener Vector(Transform target, float duration, Func<Vector3> get, Action<Vector3> set, Vector3 end)
 		{
 			Vector3 from = Vector3.zero, change = Vector3.zero;
 			var t = new Tweener { mTarget = target, mDuration = duration };
-			t.mOnStart = () => { from = get(); change = end(from) - from; };
+			t.mOnStart = () => { from = get(); change = end - from; };
 			t.mApply = (loop, f) => set(from + change * (loop + f));
 			return DOTween.Start(t);
 		}
 
-		public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) => Vector(target, duration, () => target.localScale, v => target.localScale = v, s => endValue);
+		public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) => Vector(target, duration, () => target.localScale, v => target.localScale = v, endValue);
 		public static Tweener DOScale(this Transform target, float endValue, float duration) => target.DOScale(new Vector3(endValue, endValue, endValue), duration);
-		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) => Vector(target, duration, () => target.position, v => target.position = v, s => endValue);
-		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) => Vector(target, duration, () => target.localPosition, v => target.localPosition = v, s => endValue);
+		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) => Vector(target, duration, () => target.position, v => target.position = v, endValue);
 
 		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) => Rotate(target, endValue, duration, mode, false);
 		public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) => Rotate(target, endValue, duration, mode, true);
@@ -191,7 +156,6 @@ namespace DG.Tweening
 			t.mApply = (loop, f) =>
 			{
 				Quaternion q = mode == RotateMode.LocalAxisAdd ? from * Quaternion.Euler(endValue * (loop + f))
-					: mode == RotateMode.WorldAxisAdd ? Quaternion.Euler(endValue * (loop + f)) * from
 					: Quaternion.Euler(Vector3.Lerp(fromEuler, endValue, f));
 				if (local) target.localRotation = q; else target.rotation = q;
 			};
@@ -208,7 +172,6 @@ namespace DG.Tweening
 			return DOTween.Start(t);
 		}
 
-		/// <summary>Stops the transform's tweens without completing them.</summary>
-		public static int DOKill(this Transform target, bool complete = false) => DOTween.Kill(target, complete);
+		public static void DOKill(this Transform target) { DOTween.Kill(target); }
 	}
 }

@@ -20,8 +20,6 @@ namespace UnityEngine.Events
 		/// <summary>As a listener set in the editor: the target's method called by name, with its one argument if given.</summary>
 		public void AddPersistentListener(Object target, string method, object arg = null) { mPersistentTargets.Add(target); mPersistentMethods.Add(method); mPersistentArgs.Add(arg); }
 		public void AddListener(UnityAction call) { (mListeners ??= new List<UnityAction>()).Add(call); }
-		public void RemoveListener(UnityAction call) { mListeners?.Remove(call); }
-		public void RemoveAllListeners() { mListeners?.Clear(); }
 		public void Invoke()
 		{
 			for (int i = 0; i < mPersistentTargets.Count; i++)
@@ -43,32 +41,23 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 		public bool raycastTarget = true;
-		public Material material;
-		public RectTransform rectTransform => transform as RectTransform;
 	}
 
-	public class MaskableGraphic : Graphic { }
-
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
-		public TextAnchor alignment;
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
 	}
 
 	public class Selectable : Behaviour
 	{
 		public bool interactable = true;
 		public Graphic targetGraphic;
-		public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } set { targetGraphic = value; } }
+		public Image image => targetGraphic as Image ?? GetComponent<Image>();
 	}
 
 	public class Button : Selectable
@@ -88,9 +77,7 @@ namespace UnityEngine.UI
 	public class Slider : Selectable
 	{
 		public float minValue, maxValue = 1f;
-		public bool wholeNumbers;
 		float mValue;
-		public float value { get { return mValue; } set { mValue = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue); } }
-		public float normalizedValue => maxValue == minValue ? 0 : (mValue - minValue) / (maxValue - minValue);
+		public float value { get { return mValue; } set { mValue = System.Math.Clamp(value, minValue, System.Math.Max(minValue, maxValue)); } }
 	}
 }
