@@ -290,9 +290,7 @@ namespace UnityEngine
 
 		// Instantiate
 
-		internal static Transform TransformOf(Object o) => o is GameObject g ? g.transform : ((Component)o).transform;
-
-		internal static Object Clone(Object original, Transform parent)
+		internal static Object Clone(Object original, Transform parent, Action<Transform> place)
 		{
 			GameObject source = original is GameObject g ? g : ((Component)original).gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -302,6 +300,7 @@ namespace UnityEngine
 			copy.mScene = parent is null ? SceneManagement.SceneManager.sLoadingScene : null;
 			if (parent is null) sRoots.Add(copy);
 			else { copy.transform.mParent = parent; parent.mChildren.Add(copy.transform); }
+			place?.Invoke(copy.transform);
 			if (copy.activeInHierarchy) Activate(copy);
 			return (Object)map[original];
 		}

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's object model: Object (a destroyed object equals null and is false),
 // GameObject with its active flags and components, Component, Behaviour and MonoBehaviour with
-// coroutines and Invoke, and Invoke.
+// coroutines and Invoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,22 +29,10 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t = 0f) { if (!(obj is null)) Engine.DestroyLater(obj, t); }
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			T copy = (T)Engine.Clone(original, null);
-			Transform t = Engine.TransformOf(copy);
-			t.position = position; t.rotation = rotation;
-			return copy;
-		}
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			T copy = (T)Engine.Clone(original, parent);
-			Transform t = Engine.TransformOf(copy);
-			t.position = position; t.rotation = rotation;
-			return copy;
-		}
+		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, null);
+		/// <summary>The copy is at this world position and rotation before its Awake.</summary>
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
+			(T)Engine.Clone(original, parent, t => { t.position = position; t.rotation = rotation; });
 	}
 
 	public sealed class GameObject : Object
@@ -56,7 +44,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		internal GameObject(string name, Transform t) { this.name = name; Attach(t); }
 		public GameObject(string name, params Type[] components)
 		{
@@ -98,7 +85,6 @@ namespace UnityEngine
 		}
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-		public Component GetComponent(Type type) => mComponents.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.mDestroyed);
 		public T GetComponent<T>() => mComponents.Where(c => !c.mDestroyed).OfType<T>().FirstOrDefault();
 		public T[] GetComponents<T>() => mComponents.Where(c => !c.mDestroyed).OfType<T>().ToArray();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -132,7 +118,6 @@ namespace UnityEngine
 		public Transform transform => mGameObject.transform;
 		public string tag { get => mGameObject.tag; set => mGameObject.tag = value; }
 		public bool CompareTag(string t) => mGameObject.tag == t;
-		public Component GetComponent(Type type) => mGameObject.GetComponent(type);
 		public T GetComponent<T>() => mGameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => mGameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => mGameObject.GetComponentInChildren<T>(includeInactive);
