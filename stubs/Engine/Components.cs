@@ -56,9 +56,8 @@ namespace UnityEngine
 		static Vector3 ToWorld(Vector2 screen, Camera cam, float z) =>
 			cam == null ? new Vector3(screen.x, screen.y, z) : cam.ScreenToWorldPoint(new Vector3(screen.x, screen.y, z - cam.transform.position.z));
 
-		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => RectangleContainsScreenPoint(rect, screenPoint, null);
-		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam) =>
-			rect.rect.Contains(rect.InverseTransformPoint(ToWorld(screenPoint, cam, rect.position.z)));
+		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) =>
+			rect.rect.Contains(rect.InverseTransformPoint(ToWorld(screenPoint, null, rect.position.z)));
 
 		public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
 
