@@ -37,8 +37,7 @@ namespace UnityEngine.SceneManagement
 			sPending.Add(name);
 		}
 
-		/// <summary>Loads a scene now (the first scene of the player).</summary>
-		public static void LoadNow(string name)
+		static void LoadNow(string name)
 		{
 			string outer = sLoadingScene;
 			sLoadingScene = name;

@@ -40,7 +40,7 @@ public static class Player
 		Application.persistentDataPath = Path.GetFullPath(data);
 		Application.identifier = GameConfig.mGooglePlayAppID;
 		Scenes.Register();
-		SceneManager.LoadNow(scene);
+		SceneManager.LoadScene(scene);
 		Engine.Step();
 	}
 
