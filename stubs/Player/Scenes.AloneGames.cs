@@ -59,11 +59,7 @@ public static partial class Scenes
 
 		GameFrame.Register("NumberFiveGame", f =>
 		{
-			GameObject tile = Build.Prefab("NumberFiveTile", 280, 280);
-			Build.Add<Image>(tile);
-			Build.Add<Button>(tile);
-			Build.Add<NumberFiveTile>(tile);
-			Build.Text(tile.transform, "Count", "", 0, 0, 280, 280);
+			GameObject tile = NumberTile<NumberFiveTile>("NumberFiveTile", true, 280);
 			GameObject controller = Build.Prefab("NumberFiveGameController");
 			Build.Add<Image>(controller);
 			var c = controller.AddComponent<NumberFiveGameController>();

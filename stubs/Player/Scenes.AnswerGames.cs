@@ -8,27 +8,12 @@ public static partial class Scenes
 	{
 		GameFrame.Register("LowNumberGame", f =>
 		{
-			GameObject tile = Build.Prefab("Tile", 200, 200);
-			Build.Add<Image>(tile);
-			Build.Add<Button>(tile);
-			Build.Add<Tile>(tile);
-			Build.Text(tile.transform, "Number", "", 0, 0, 200, 200);
+			GameObject tile = NumberTile<Tile>("Tile", true, 200);
 			GameObject controller = Build.Prefab("LowNumberGameController", 1080, 1500);
 			Build.Add<Image>(controller);
 			controller.AddComponent<LowNumberGameController>().mTilePrefab = tile;
 			return controller;
 		});
-
-		// A tile with an image and a number label, as NumberTile and AnswerTile find them.
-		GameObject NumberTile<T>(string name, bool button) where T : Component
-		{
-			GameObject tile = Build.Prefab(name, 140, 140);
-			Build.Add<Image>(tile);
-			if (button) Build.Add<Button>(tile);
-			Build.Add<T>(tile);
-			Build.Text(tile.transform, "Number", "", 0, 0, 140, 140);
-			return tile;
-		}
 
 		GameFrame.Register("SumNumbersGame", f =>
 		{
@@ -109,5 +94,16 @@ public static partial class Scenes
 			}
 			return controller;
 		});
+	}
+
+	/// <summary>A tile prefab with an image, its script and a number label that the script finds.</summary>
+	static GameObject NumberTile<T>(string name, bool button, float size = 140) where T : Component
+	{
+		GameObject tile = Build.Prefab(name, size, size);
+		Build.Add<Image>(tile);
+		if (button) Build.Add<Button>(tile);
+		Build.Add<T>(tile);
+		Build.Text(tile.transform, "Number", "", 0, 0, size, size);
+		return tile;
 	}
 }
