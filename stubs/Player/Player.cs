@@ -55,14 +55,14 @@ public static class Player
 			case "wait": Frames((int)Math.Round(F(1) * 60)); return "";
 			case "show": return Show();
 			case "click": return Click(string.Join(" ", w.Skip(1)));
-			case "tap": Drag(new Vector2(F(1), F(2)), new Vector2(F(1), F(2))); return "";
-			case "drag": Drag(new Vector2(F(1), F(2)), new Vector2(F(3), F(4))); return "";
+			case "tap": Drag(new Vector2(F(1), F(2))); return "";
+			case "drag": Drag(Enumerable.Range(0, (w.Length - 1) / 2).Select(i => new Vector2(F(1 + 2 * i), F(2 + 2 * i))).ToArray()); return "";
 			case "key":
 				if (!Enum.TryParse(w[1], true, out KeyCode key)) return "no key " + w[1] + "\n";
 				Input.SetKey(key, true); Frames(1);
 				Input.SetKey(key, false); Frames(1);
 				return "";
-			default: return "commands: wait S, show, click N|PATH, tap X Y, drag X1 Y1 X2 Y2, key NAME, quit\n";
+			default: return "commands: wait S, show, click N|PATH, tap X Y, drag X1 Y1 X2 Y2 [X3 Y3 ...], key NAME, quit\n";
 		}
 	}
 
@@ -94,7 +94,7 @@ public static class Player
 			if (t != null && t.enabled) sb.Append(" \"" + t.text.Replace("\n", "\\n") + "\"");
 			Graphic gr = g.GetComponent<Graphic>();
 			Renderer r = g.GetComponent<Renderer>();
-			if (gr is Image) sb.Append(" " + gr.color);
+			if (gr is Image img) sb.Append(" " + gr.color + (img.sprite != null && img.sprite.name != g.name ? " sprite " + img.sprite.name : ""));
 			else if (r != null) sb.Append(" " + r.sharedMaterial.color);
 			MeshFilter m = g.GetComponent<MeshFilter>();
 			if (m != null && m.sharedMesh != null) sb.Append(" mesh of " + m.sharedMesh.vertices.Length + " points");
@@ -114,27 +114,32 @@ public static class Player
 		Button b = int.TryParse(which, out int n) ? sHandles.ElementAtOrDefault(n - 1)
 			: Engine.AllObjects().Where(g => g.activeInHierarchy && PathOf(g) == which).Select(g => g.GetComponent<Button>()).FirstOrDefault(x => x != null);
 		if (b == null || !b) return "no button " + which + "\n";
-		Vector2 p = b.transform.position;
-		Drag(p, p);
+		Drag(b.transform.position);
 		return "";
 	}
 
-	/// <summary>Mouse down at a, moves to b over frames, up at b. As the engine's event system, a
-	/// press and release on the same button (the topmost graphic under the pointer) clicks it.</summary>
-	static void Drag(Vector2 a, Vector2 b)
+	/// <summary>Mouse down at the first point, moves through the others over frames, up at the
+	/// last. As the engine's event system, a press and release on the same button (the topmost
+	/// graphic under the pointer) clicks it.</summary>
+	static void Drag(params Vector2[] points)
 	{
+		Vector2 a = points[0];
 		Input.mousePosition = a;
 		Input.SetMouseButton(true);
 		sPressed = ButtonAt(a);
 		Frames(1);
-		int steps = a == b ? 1 : 10;
-		for (int i = 1; i <= steps; i++)
+		if (points.Length == 1) Frames(1);
+		foreach (Vector2 b in points.Skip(1))
 		{
-			Input.mousePosition = Vector2.Lerp(a, b, i / (float)steps);
-			Frames(1);
+			for (int i = 1; i <= 10; i++)
+			{
+				Input.mousePosition = Vector2.Lerp(a, b, i / 10f);
+				Frames(1);
+			}
+			a = b;
 		}
 		Input.SetMouseButton(false);
-		if (sPressed != null && sPressed == ButtonAt(b)) sPressed.Press();
+		if (sPressed != null && sPressed == ButtonAt(a)) sPressed.Press();
 		Frames(1);
 	}
 
