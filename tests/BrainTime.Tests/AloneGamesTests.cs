@@ -5,17 +5,11 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Harness;
 
 /// <summary>The games played alone from their own scenes, as the player builds them.</summary>
 public class AloneGamesTests
 {
-	static List<T> All<T>() => Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToList();
-	static int Score => Harness.Find<HUDDisplay>().score;
-	static string Tap(Component c)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(c.transform.position);
-		return FormattableString.Invariant($"tap {p.x:0} {p.y:0}");
-	}
 
 	[Fact]
 	public void MemoryBlockShowsRedTilesThenJudgesTapsThroughTheCamera()
@@ -28,13 +22,13 @@ public class AloneGamesTests
 		Harness.Run("wait 1");
 		Assert.All(blocks, b => Assert.True(b.GetComponent<Animator>().GetBool("hidden") && !b.transform.Find("ColorFace").gameObject.activeSelf));
 
-		Harness.Run("wait 0.5", Tap(red[0]), "wait 0.1");
+		Harness.Run("wait 0.5", TapOn(red[0]), "wait 0.1");
 		Assert.Equal(10, Score);
 		MemoryBlock plain = blocks.First(b => !b.memory);
-		Harness.Run(Tap(plain), "wait 0.1");
+		Harness.Run(TapOn(plain), "wait 0.1");
 		Assert.Equal((0, true), (Score, plain.hidden));
 		Assert.Equal(GameConfig.gWrongBgColor, Harness.Find<MemoryBlockGameController>().mCamera.backgroundColor);
-		Harness.Run(Tap(red[1]), "wait 0.8");
+		Harness.Run(TapOn(red[1]), "wait 0.8");
 		Assert.Equal(16, All<MemoryBlock>().Count);
 	}
 
@@ -81,9 +75,9 @@ public class AloneGamesTests
 		Assert.Equal(3, tiles.Select(t => t.transform.parent.name).Distinct().Count(n => n.StartsWith("Slot")));
 		Assert.All(tiles, t => Assert.InRange(t.count, 1, 4));
 		NumberFiveTile tile = tiles[0];
-		for (int i = tile.count; i > 1; i--) Harness.Run(Tap(tile));
+		for (int i = tile.count; i > 1; i--) Harness.Run(TapOn(tile));
 		Assert.Equal(1, tile.count);
-		Harness.Run(Tap(tile), "wait 0.6");
+		Harness.Run(TapOn(tile), "wait 0.6");
 		Assert.False(tile);
 	}
 
@@ -94,12 +88,12 @@ public class AloneGamesTests
 		Harness.Run("wait 3.9");
 		NumberFiveTile tile = All<NumberFiveTile>()[0], other = All<NumberFiveTile>()[1];
 		int count = other.count;
-		for (int i = tile.count; i >= 0; i--) Harness.Run(Tap(tile));
+		for (int i = tile.count; i >= 0; i--) Harness.Run(TapOn(tile));
 		Assert.Equal((0, false, GameConfig.gWrongBgColor), (tile.count, tile.enabled, tile.bgColor));
 		Assert.Equal(GameConfig.gWrongBgColor, Harness.Find<NumberFiveGameController>().GetComponent<Image>().color);
-		Harness.Run(Tap(other));
+		Harness.Run(TapOn(other));
 		Assert.Equal(count, other.count);
-		Harness.Run("wait 0.1", Tap(other));
+		Harness.Run("wait 0.1", TapOn(other));
 		Assert.Equal(count - 1, other.count);
 	}
 

@@ -5,12 +5,10 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Harness;
 
 public class AnswerGamesTests
 {
-	static int Score => Harness.Find<HUDDisplay>().score;
-	static List<T> All<T>() where T : Component => Engine.AllObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null).ToList();
-	static void Tap(Component c) => Harness.Run(FormattableString.Invariant($"tap {c.transform.position.x} {c.transform.position.y}"));
 	static int Apply(int a, string op, int b) => op == "+" ? a + b : op == "-" ? a - b : op == "*" ? a * b : b == 0 ? 0 : a / b;
 
 	/// <summary>Starts the game scene, taps the right answer and then a wrong one; pick gives the tile and the score change.</summary>

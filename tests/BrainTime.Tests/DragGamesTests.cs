@@ -4,10 +4,10 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class DragGamesTests
 {
-	static int Score => Harness.Find<HUDDisplay>().score;
 	static string Drag(Vector2 a, Vector2 b) => FormattableString.Invariant($"drag {a.x} {a.y} {b.x} {b.y}");
 	static string Tap(Vector2 p) => FormattableString.Invariant($"tap {p.x} {p.y}");
 	static object Call(object o, string method, params object[] args) =>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -48,6 +49,20 @@ public static class Harness
 
 	/// <summary>Runs player commands, one a line; returns what they print.</summary>
 	public static string Run(params string[] commands) => string.Concat(commands.Select(Player.Run));
+
+	public static List<T> All<T>() => Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToList();
+
+	public static int Score => Find<HUDDisplay>().score;
+
+	/// <summary>Taps a UI object where it is on the screen.</summary>
+	public static void Tap(Component c) => Run(FormattableString.Invariant($"tap {c.transform.position.x} {c.transform.position.y}"));
+
+	/// <summary>The tap command on a 3D object where the main camera shows it.</summary>
+	public static string TapOn(Component c)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(c.transform.position);
+		return FormattableString.Invariant($"tap {p.x:0} {p.y:0}");
+	}
 
 	public static T Find<T>() where T : Component => Engine.AllObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
 }
