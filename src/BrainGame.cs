@@ -77,7 +77,7 @@ public class BrainGame
 		mGameList.Add(CreateBrainGameInfo("BlockRotationGame", "com.elvetro.braintime.blockrotation", new BrainElement(20,60,100,10,10,10), levelUpPointTable, "LEADERBOARD_ID_ROTATION", GameString.getString("GAME_BLOCKS_ROTATION"), GameString.getString("GUIDE_BLOCKROTATION"), "E67E22FF", new System.DateTime(2017, 10, 1)));
 		// These two colors have no alpha pair, unlike the eight-digit colors above.
 		mGameList.Add(CreateBrainGameInfo("SpeedCountGame", "com.elvetro.braintime.speedcount", new BrainElement(40,60,40,20,10,40), levelUpPointTable,"LEADERBOARD_ID_SPEED_COUNT", GameString.getString("GAME_SPEED_COUNT"), GameString.getString("GUIDE_SPEED_COUNT"), "9B59B6", new System.DateTime(2017, 10, 1)));
-		mGameList.Add(CreateBrainGameInfo("SpeedTouchGame", "com.elvetro.braintime.speedtouch", new BrainElement(10,30,60,10,30,10), levelUpPointTable, "LEADERBOARD_ID_SPEED_TOUCH", GameString.getString("GAME_SPEED_TOUCH"), GameString.getString("GUIDE_SPEED_TOUCH"), "9B59B6", new System.DateTime(2017, 10, 1)));
+		mGameList.Add(CreateBrainGameInfo("SpeedTouchGame", "com.elvetro.braintime.speedtouch", new BrainElement(10,30,60,10,30,10), levelUpPointTable, "LEADERBOARD_ID_FIND_FRUITS", GameString.getString("GAME_SPEED_TOUCH"), GameString.getString("GUIDE_SPEED_TOUCH"), "9B59B6", new System.DateTime(2017, 10, 1)));
 				
 	}
 

@@ -5,13 +5,13 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
+using static Harness;
 
 public class SessionTests
 {
 	const string LowNumberID = "com.elvetro.braintime.lownumber";
 	static BrainGame LowNumber => BrainGame.Find(LowNumberID);
 	static void Do(params string[] commands) => Assert.DoesNotContain("no button", Harness.Run(commands));
-	static void Tap(Component c) => Harness.Run(FormattableString.Invariant($"tap {c.transform.position.x} {c.transform.position.y}"));
 
 	/// <summary>Taps the title's first box and steps until the intro has started (its Start ran this frame).</summary>
 	static GameIntroScene OpenIntro()
@@ -125,7 +125,7 @@ public class SessionTests
 	public void PendingScoreIsKeptUntilAReportSucceedsAfterASignIn()
 	{
 		Harness.Start();
-		string board = SocialManager.mLowNumberLeaderboard;
+		string board = BrainGame.Find("com.elvetro.braintime.speedtouch").mLeaderboardID;
 		SocialManager.SendScore(board, 336, null);
 		SocialManager.SendScore(board, 200, null);
 		Harness.Run("wait 0.1");
