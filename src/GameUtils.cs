@@ -68,6 +68,18 @@ public class GameUtils
         return new Vector2(width, height);
     }
     
+    /// <summary>
+    /// Centre of the tile in column c and row r of a grid centred in rect, tiles of the given size
+    /// 30 apart, in the manager's scale (the layout of LowNumberGameController).
+    /// </summary>
+    public static Vector3 GetGridTilePosition(Rect rect, int cols, int rows, int c, int r, float size)
+    {
+        float interval = 30;
+        float x = (rect.width - size * cols - interval * (cols - 1)) * 0.5f + c * (size + interval) + size * 0.5f;
+        float y = (rect.height - size * rows - interval * (rows - 1)) * 0.5f + r * (size + interval) + size * 0.5f;
+        return new Vector3(x, y) * BrainGameManager.instance.scaleFactor;
+    }
+
     static Vector2 GetMainGameViewSize()
     {
         System.Type T = System.Type.GetType("UnityEditor.GameView,UnityEditor");

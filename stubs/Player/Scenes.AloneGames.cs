@@ -7,16 +7,16 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
+	/// <summary>A 3D object under the parent, or a template for Instantiate when there is none.</summary>
+	static GameObject Solid(Transform parent, string name, params Type[] components)
+	{
+		var g = new GameObject(name, components);
+		if (parent != null) g.transform.SetParent(parent, false); else Engine.MakeAsset(g);
+		return g;
+	}
+
 	static void AloneGames()
 	{
-		// A 3D object under the parent, or a template for Instantiate when there is none.
-		GameObject Solid(Transform parent, string name, params Type[] components)
-		{
-			var g = new GameObject(name, components);
-			if (parent != null) g.transform.SetParent(parent, false); else Engine.MakeAsset(g);
-			return g;
-		}
-
 		// The road of Block Race and Block Jump: game layer, player block 0.5 up, a camera behind it
 		// that follows it, and the trigger item block; returns the item template.
 		GameObject Road(GameObject controller, Type player, Type item, out GameObject layer, out GameObject body, out Camera camera)

@@ -8,5 +8,6 @@ public static partial class Scenes
 		AnswerGames();
 		DragGames();
 		AloneGames();
+		ListedGames();
 	}
 }
