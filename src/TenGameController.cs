@@ -13,7 +13,6 @@ public class TenGameController : GameController
     public GameObject mTilePrefab;
 
     Color mBackgroundColor;
-    Color mTileColor;
     bool mTouchEnabled;
 
     /// <summary>
@@ -141,7 +140,7 @@ public class TenGameController : GameController
             AddScore(-10);
             foreach (var tile in mChain)
             {
-                tile.GetComponent<Image>().color = mTileColor;
+                tile.GetComponent<Image>().color = mTilePrefab.GetComponent<Image>().color;
             }
         }
         mChain.Clear();
@@ -214,7 +213,6 @@ public class TenGameController : GameController
                 (go.transform as RectTransform).sizeDelta = new Vector2(size, size);
                 var tile = go.GetComponent<NumberTile>();
                 tile.number = number;
-                mTileColor = go.GetComponent<Image>().color;
                 mTiles.Add(tile, cell);
             }
         }
