@@ -14,6 +14,7 @@ public class BlockJumpGameController : GameController {
     private int mPrevBlockType = 0;
     private bool mGameStop = false;
     private float mNextMove = 1.0f;
+    private Color mBackgroundColor;
 
 
     // Use this for initialization
@@ -21,6 +22,7 @@ public class BlockJumpGameController : GameController {
         mPlayer.SetTriggerCallback(OnPlayerTriggered);
 
         mCamera.enabled = true;
+        mBackgroundColor = mCamera.backgroundColor;
         // The camera script used here is BlockRaceCameraScript; it must be on mCamera or
         // GetComponent returns null.
         mCamera.GetComponent<BlockRaceCameraScript>().target = mPlayer.gameObject;
@@ -96,6 +98,7 @@ public class BlockJumpGameController : GameController {
                 } else {
                     mPrevBlockType = 2;
                 }
+                mCount++;
 
                 // 블록 생성
                 CreateBlock(mPrevBlockType, new Vector3(xpos, 0.5f, lastItemZPos));
@@ -104,8 +107,8 @@ public class BlockJumpGameController : GameController {
                 int xpos2 = xpos + 3;
                 if (xpos2 > mXRange.y) {
                     // When the second lane goes past the right edge, it wraps into the range; for
-                    // example, xpos 0 gives 3, which becomes -2 + (2 - 3) = -3.
-                    xpos2 = (int)mXRange.x + ((int)mXRange.y - xpos2);
+                    // example, xpos 0 gives 3, which becomes -2 + (3 - 2 - 1) = -2.
+                    xpos2 = (int)mXRange.x + (xpos2 - (int)mXRange.y - 1);
                 }
                 CreateBlock(2, new Vector3(xpos2, 0.5f, lastItemZPos));
             }
@@ -126,7 +129,7 @@ public class BlockJumpGameController : GameController {
     }
 
     IEnumerator ChangeBackgroundColorAsync(Color color) {
-        Color oldColor = mCamera.backgroundColor;
+        Color oldColor = mBackgroundColor;
         mCamera.backgroundColor = color;
         yield return new WaitForSeconds(0.2f);
         mCamera.backgroundColor = oldColor;
@@ -166,10 +169,9 @@ public class BlockJumpGameController : GameController {
             AddScore(10);
         } else {
             AudioManager.shared().PlayEffect(AudioManager.shared().mMissAudio);
-            // This string-based stop only affects coroutines started by name, not the IEnumerator
-            // overload used on the next line.
+            // The flash is started by name, so this stop ends an earlier one still running.
             StopCoroutine("ChangeBackgroundColorAsync");
-            StartCoroutine(ChangeBackgroundColorAsync(GameConfig.gWrongBgColor));
+            StartCoroutine("ChangeBackgroundColorAsync", GameConfig.gWrongBgColor);
             AddScore(-10);
         }
         Destroy(col.gameObject);

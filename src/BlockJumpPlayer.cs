@@ -129,12 +129,7 @@ public class BlockJumpPlayer : MonoBehaviour {
 
     void FixedUpdate() {
 
-        // Nothing below this line runs unless guide mode is on, and the forward MovePosition
-        // branch is never reached.
-        if (!mIsPlayerGuideMode) {
-            return;
-        }
-
+        // Outside guide mode the player runs forward here; the arrow keys set its sideways speed.
         if(mIsPlayerGuideMode) {
             
         } else {

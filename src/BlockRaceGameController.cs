@@ -46,11 +46,13 @@ public class BlockRaceGameController : GameController {
 
 	private Vector2 mXRange = new Vector2(-2f, 2f);
 	private float mNextMove = 1.0f;
+	private Color mBackgroundColor;
 
 	void Start () {
 		mPlayer.SetTriggerCallback(OnPlayerTriggered);
 
 		mCamera.enabled = true;
+		mBackgroundColor = mCamera.backgroundColor;
 
 		mCamera.GetComponent<BlockRaceCameraScript> ().target = mPlayer.gameObject;
 
@@ -144,14 +146,15 @@ public class BlockRaceGameController : GameController {
 				} else{
 					mPrevBlockType = 2;
 				}
+				mCount++;
 
 				CreateBlock (mPrevBlockType, new Vector3 (pos, 0.5f, lastItemZPos));
 
 				// Second block sits three columns to the right, folded back when past the edge;
-				// pos 0 gives 3, which becomes -2 + (2 - 3) = -3.
+				// pos 0 gives 3, which becomes -2 + (3 - 2 - 1) = -2.
 				int pos2 = pos + 3;
 				if (pos2 > mXRange.y) {
-					pos2 = (int)mXRange.x + ((int)mXRange.y - pos2);
+					pos2 = (int)mXRange.x + (pos2 - (int)mXRange.y - 1);
 				}
 
 				CreateBlock (2, new Vector3 (pos2, 0.5f, lastItemZPos));
@@ -175,7 +178,7 @@ public class BlockRaceGameController : GameController {
 
 	private IEnumerator ChangeBackgroundColorAsync(Color color)
 	{
-		Color oldColor = mCamera.backgroundColor;
+		Color oldColor = mBackgroundColor;
 		mCamera.backgroundColor = color;
 		yield return new WaitForSeconds (0.2f);
 		mCamera.backgroundColor = oldColor;
@@ -196,10 +199,9 @@ public class BlockRaceGameController : GameController {
 		} else {
 			AudioManager.shared().PlayEffect (AudioManager.shared().mMissAudio);
 
-			// String-based StopCoroutine only stops coroutines started by name, so the earlier
-			// flash, started from an IEnumerator, keeps running.
+			// The flash is started by name, so this stop ends an earlier one still running.
 			StopCoroutine ("ChangeBackgroundColorAsync");
-			StartCoroutine (ChangeBackgroundColorAsync (GameConfig.gWrongBgColor));
+			StartCoroutine ("ChangeBackgroundColorAsync", GameConfig.gWrongBgColor);
 
 			AddScore (-10);
 		}

@@ -111,7 +111,7 @@ public class NumberFiveGameController : GameController
             return;
 
         // A tap past zero reaches -1 and counts as a miss: the tile is frozen, shown at 0 and
-        // input is paused until the flash ends.
+        // removed 0.5s later, and input is paused until the flash ends.
         tile.count--;
         if (tile.count == 0)
         {
@@ -120,7 +120,7 @@ public class NumberFiveGameController : GameController
         }
         else if (tile.count == -1)
         {
-            tile.StopCheckComplete();
+            tile.StartCompleteTimer();
             tile.bgColor = GameConfig.gWrongBgColor;
             tile.enabled = false;
             mTouchEnabled = false;

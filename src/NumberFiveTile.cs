@@ -44,7 +44,7 @@ public class NumberFiveTile : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops any pending removal so an overshoot tap can keep the tile alive.
+    /// Stops any pending removal.
     /// </summary>
     public void StopCheckComplete()
     {

@@ -125,22 +125,19 @@ public class PlayerBlock : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Physics-step movement runs only in guide mode; outside it the arrow keys in Update set
-	/// velocity directly.
+	/// Touches move the block only in guide mode; outside it the arrow keys in Update set
+	/// velocity directly. Either way the block stops at the edge it heads for.
 	/// </summary>
 	void FixedUpdate()
 	{
 		if (!mIsPlayerGuideMode) {
-            return;
-		}
-
-		if (mTouchDownFlag) {
-			mRigidbody.velocity = new Vector3(mXSpeed, mRigidbody.velocity.y, mRigidbody.velocity.z);
+		} else if (mTouchDownFlag) {
+			MoveToRight ();
 			// Flags are consumed so the velocity is set only once per touch change.
 			mTouchDownFlag = false;
 		} else if (mTouchUpFlag) {
 			mTouchUpFlag = false;
-			mRigidbody.velocity = new Vector3(-mXSpeed, mRigidbody.velocity.y, mRigidbody.velocity.z);
+			MoveToLeft ();
 		}
 
         // Both flags compare against the same mXStop, so exactly at that point both are true.

@@ -74,9 +74,12 @@ namespace UnityEngine
 			foreach (Action a in later) Try(a);
 			SceneManagement.SceneManager.LoadPending();
 			RunStarts();
-			for (sFixedTime += Time.deltaTime; sFixedTime >= Time.fixedDeltaTime; sFixedTime -= Time.fixedDeltaTime)
+			float frameDelta = Time.deltaTime;
+			for (sFixedTime += frameDelta; sFixedTime >= Time.fixedDeltaTime; sFixedTime -= Time.fixedDeltaTime)
 			{
+				Time.deltaTime = Time.fixedDeltaTime; // as in the engine, within FixedUpdate
 				Send("FixedUpdate");
+				Time.deltaTime = frameDelta;
 				Physics.Step();
 			}
 			Send("Update");

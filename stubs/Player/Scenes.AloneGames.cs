@@ -81,8 +81,8 @@ public static partial class Scenes
 			return controller;
 		});
 
-		// The player block runs forward by its body's velocity at the block's own z speed; the
-		// scripts keep that velocity's z when the arrow keys set x.
+		// Block Race's player runs forward by its body's velocity at the block's own z speed (the
+		// scripts keep that velocity's z when the arrow keys set x); Block Jump's moves itself.
 		GameFrame.Register("BlockRaceGame", f =>
 		{
 			GameObject controller = Build.Prefab("BlockRaceGameController");
@@ -99,7 +99,6 @@ public static partial class Scenes
 			var c = controller.AddComponent<BlockJumpGameController>();
 			c.mItemBlockPrefab = Road(controller, typeof(BlockJumpPlayer), typeof(BlockJumpLandItem), out c.mGameLayer, out GameObject player, out c.mCamera);
 			c.mPlayer = player.GetComponent<BlockJumpPlayer>();
-			player.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, c.mPlayer.GetZSpeed());
 			return controller;
 		});
 	}

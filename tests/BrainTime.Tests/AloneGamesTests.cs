@@ -95,6 +95,8 @@ public class AloneGamesTests
 		Assert.Equal(count, other.count);
 		Harness.Run("wait 0.1", TapOn(other));
 		Assert.Equal(count - 1, other.count);
+		Harness.Run("wait 0.5");
+		Assert.False(tile);
 	}
 
 	[Fact]
@@ -112,6 +114,8 @@ public class AloneGamesTests
 	{
 		Harness.Start(scene);
 		Harness.Run("wait 3");
+		dynamic game = Harness.Find<GameController>();
+		Color background = game.mCamera.backgroundColor;
 		Rigidbody body = Harness.Find<Rigidbody>();
 		dynamic player = body.GetComponent<MonoBehaviour>();
 		Assert.InRange((int)player.blockType, 0, 3);
@@ -122,16 +126,40 @@ public class AloneGamesTests
 		Assert.Equal(5, body.velocity.x);
 
 		List<Transform> items = All<BoxCollider>().Where(c => c.isTrigger).Select(c => c.transform).OrderBy(t => t.position.z).ToList();
+		Assert.All(items, t => Assert.InRange(t.localPosition.x, -2, 2));
+		Assert.Contains(items, t => ((dynamic)t.GetComponent<MonoBehaviour>()).blockType == 1);
 		Transform near = items[0], beside = items[1];
-		Assert.True(near.position.z > body.position.z + 5 && near.position.z == beside.position.z);
+		Assert.True(near.position.z > body.position.z + 5 && near.position.z == beside.position.z && near.position.x != beside.position.x);
 		dynamic item = near.GetComponent<MonoBehaviour>();
 		player.blockType = item.blockType;
-		body.velocity = new Vector3(0, 0, 5);
+		body.velocity = new Vector3(0, 0, body.velocity.z);
 		body.position = new Vector3(near.position.x, body.position.y, body.position.z);
 		Harness.Run(FormattableString.Invariant($"wait {(near.position.z - body.position.z + 1.2f) / 5}"));
 		Assert.Equal((false, 10), ((bool)near, Score));
 		Harness.Run("wait 1");
 		Assert.False(beside);
 		Assert.True(All<BoxCollider>().Where(c => c.isTrigger).Max(c => c.transform.position.z) > body.position.z + 25);
+		Harness.Run("key LeftArrow", "wait 1");
+		Assert.True(body.velocity.x == 0 && body.transform.localPosition.x <= -2 && body.transform.localPosition.x > -2.2f);
+
+		player.blockType = 0;
+		foreach (BoxCollider miss in All<BoxCollider>().Where(c => c.isTrigger).Take(2)) game.OnPlayerTriggered(body.gameObject, miss);
+		Assert.Equal(GameConfig.gWrongBgColor, game.mCamera.backgroundColor);
+		Harness.Run("wait 0.3");
+		Assert.Equal(background, game.mCamera.backgroundColor);
+	}
+
+	[Fact]
+	public void BlockRaceGuideModeRunsToTheEdgeEachTouchHeadsFor()
+	{
+		Harness.Start("BlockRaceGame");
+		Harness.Run("wait 3");
+		PlayerBlock player = Harness.Find<PlayerBlock>();
+		player.SetPlayerGuideMode(true);
+		Harness.Run("wait 1");
+		Assert.True(player.IsPlayerLeftEnd() && player.transform.localPosition.x <= -2 && player.transform.localPosition.x > -2.2f);
+		player.TouchedDown();
+		Harness.Run("wait 1");
+		Assert.True(player.IsPlayerRightEnd() && player.transform.localPosition.x >= 2 && player.transform.localPosition.x < 2.2f);
 	}
 }
