@@ -233,12 +233,11 @@ public class GameData
 				BinaryFormatter bf = new BinaryFormatter();
 				bf.Binder = new GameDataBinder();
 			
-				// Open file
-				FileStream file = File.Open(path, FileMode.Open);
+				// Open file; the using declaration closes it also when an error is thrown below.
+				using FileStream file = File.Open(path, FileMode.Open);
 			
 				// Load serialized file as gamedata object
 				GameData newData = (GameData)bf.Deserialize(file);
-				// Runs before the stream is closed, so an error here also leaves the file open.
 				newData.validate();
 
 				// Close file stream

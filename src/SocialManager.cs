@@ -82,20 +82,21 @@ public class SocialManager
         LogManager.log("> SendScore leaderboardid: " + leaderboard);
 
         // The score is stored as pending before reporting. It is cleared only when the report
-        // confirms success, so a failure leaves it to be retried.
+        // confirms success and no higher score is pending, so a failure leaves it to be retried.
         SetPendingScore(leaderboard, score);
 
         if (!IsAuth())
         {
             if (callback != null)
                 callback(false, "Not Auth");
+            return;
         }
 
         Social.ReportScore(score, leaderboard, (bool success) =>
         {
             LogManager.log("> SendScore success: " + success + ", leaderboardid: " + leaderboard);
 
-            if (success)
+            if (success && score >= GetPendingScore(leaderboard))
             {
                 ResetPendingScore(leaderboard);
             }
@@ -140,7 +141,8 @@ public class SocialManager
     {
         // Only the boards in this array are retried here.
         string[] leaderboards = { mMakeTenLeaderboard, mDropOrderLeaderboard, mLowNumberLeaderboard, mSameTilesLeaderboard,  mArithmeticLeaderboard, 
-                mSpeedCountLeaderboard, mSpeedTouchLeaderboard, mSumNumbersLeaderboard, mCountBlocksLeaderboard, mBlockRotationLeaderboard};
+                mSpeedCountLeaderboard, mSpeedTouchLeaderboard, mSumNumbersLeaderboard, mCountBlocksLeaderboard, mBlockRotationLeaderboard,
+                mFitBlocksLeaderboard, mArrangeNumbersLeaderboard, mBrainScoreLeaderboard};
 
         foreach (string leaderboard in leaderboards)
         {

@@ -126,18 +126,36 @@ public class SessionTests
 	{
 		Harness.Start();
 		string board = BrainGame.Find("com.elvetro.braintime.speedtouch").mLeaderboardID;
-		SocialManager.SendScore(board, 336, null);
+		int answers = 0;
+		string[] boards = BrainGame.shared().getGameList().Select(g => g.mLeaderboardID).Append(SocialManager.mBrainScoreLeaderboard).ToArray();
+		foreach (string other in boards) SocialManager.SendScore(other, 100, null);
+		SocialManager.SendScore(board, 336, (success, error) => answers++);
 		SocialManager.SendScore(board, 200, null);
 		Harness.Run("wait 0.1");
-		Assert.Equal(336, SocialManager.GetPendingScore(board));
+		Assert.Equal((336, 1), (SocialManager.GetPendingScore(board), answers));
 		ISocialPlatform refusing = Social.Active;
 		try
 		{
 			Social.Active = new SignedInPlatform();
+			SocialManager.SendScore(board, 200, null);
+			Assert.Equal(336, SocialManager.GetPendingScore(board));
 			SocialManager.Login(null);
-			Assert.Equal(0, SocialManager.GetPendingScore(board));
+			Assert.All(boards, b => Assert.Equal(0, SocialManager.GetPendingScore(b)));
 		}
 		finally { Social.Active = refusing; }
+	}
+
+	[Fact]
+	public void ACorruptGameDataFileGivesDefaultsAndIsSavedOver()
+	{
+		string data = NewData();
+		File.WriteAllText(Path.Combine(data, "gamedata.dat"), "not a save");
+		Harness.Start("main", data);
+		GameData gameData = GameManager.instance.gameData;
+		Assert.Equal(0, gameData.playCountAfterAds);
+		gameData.AddPlayCount(2);
+		Assert.True(gameData.Save());
+		Assert.Equal(2, GameData.Load().playCountAfterAds);
 	}
 
 	[Fact]
