@@ -59,25 +59,28 @@ public class ElementBar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fill is value/max capped at 1, e.g. 30 of 100 gives 0.3; a max of 0 divides by zero in float
-	/// and gives infinity or NaN, not an exception.
+	/// Fill is value/max capped at 1, e.g. 30 of 100 gives 0.3; a max of 0 gives an empty bar.
 	/// </summary>
 	public void UpdateUI()
 	{
-		float fillAmount = (float)mElementValue/(float)mMaxElementValue;
+		float fillAmount = mMaxElementValue == 0 ? 0 : (float)mElementValue/(float)mMaxElementValue;
 		fillAmount = Mathf.Min(1.0f, fillAmount);
 
 		if ( mDisplayValueEnabled )
 		{
 			if ( mDisplayIncludeMaxValue )
 			{
-				// The percent shows the 0..1 fraction, e.g. 30/100 shows "0.3% (30/100)".
-				mElementValueText.text = fillAmount + "% "  + "(" + mElementValue + "/" + mMaxElementValue + ")";
+				// The percent of the fill, e.g. 30/100 shows "30% (30/100)".
+				mElementValueText.text = Mathf.RoundToInt(fillAmount * 100) + "% "  + "(" + mElementValue + "/" + mMaxElementValue + ")";
 			}
 			else
 			{
 				mElementValueText.text = mElementValue.ToString();
 			}
+		}
+		else
+		{
+			mElementValueText.text = "";
 		}
 
 		mElementSlider.value = fillAmount;

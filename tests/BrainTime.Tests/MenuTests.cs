@@ -58,6 +58,7 @@ public class MenuTests
 		Do("wait 0.5", "click Canvas/TitleScene/PlayerBox", "wait 0.5");
 		Assert.Contains("Canvas/PlayerScene/BrainScoreText \"" + GameUtils.ToScoreFormat(1000) + "\"", Harness.Run("show"));
 		Assert.Equal((100, 29, 9), (Bar("CONCENTRATION").elementValue, Bar("JUDGMENT").elementValue, Bar("MEMORY").elementValue));
+		Assert.Equal("29% (29/100)", Bar("JUDGMENT").mElementValueText.text);
 		Do("click Canvas/PlayerScene/CloseButton", "wait 0.5");
 		Assert.NotNull(Harness.Find<TitleScene>());
 	}
