@@ -95,7 +95,7 @@ public class BlockBoard : MonoBehaviour {
 
             } while (++ct <= mt);
 
-            if (ct >= mt)
+            if (ct > mt)
             {
                 continue;
             }

@@ -12,9 +12,9 @@ public class CameraSettingScript : MonoBehaviour {
 
 	private void InitCamera()
 	{
-		// Uses the monitor resolution, which can differ from the window size.
-		float width = Screen.currentResolution.width;
-		float height = Screen.currentResolution.height;
+		// The window's size, so that one unit is one pixel of what is drawn.
+		float width = Screen.width;
+		float height = Screen.height;
 
 		// Camera.main requires a camera tagged MainCamera, otherwise it is null.
 		Camera.main.orthographic = true;

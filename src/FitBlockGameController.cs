@@ -176,11 +176,12 @@ public partial class FitBlockGameController : GameController {
                     ResetIntersectionStatus();
                 }
                 mSelectedBlockGroup = null;
+                mSelectedBlockGroupFitBlocks = 0;
             }
         }
 
         // The fit count is worked out after the release branch, so it is only refreshed while a
-        // piece is still held.
+        // piece is still held; a piece let go in the frame it was picked up has none and goes back.
         if (isMoved) {
             if (mSelectedBlockGroup) {
                 mSelectedBlockGroupFitBlocks = CheckFitBlockPosition(mSelectedBlockGroup, true, out mSelectedBlockGroupTargetPos);

@@ -30,6 +30,7 @@ public class FitBlockGroup : MonoBehaviour {
                 }
             }
             mBlocks = null;
+            mBlockCount = 0;
         }
     }
 

@@ -14,11 +14,8 @@ public class GameConfig
 	public static Color gGameGreenColor = new Color(0.514f,0.741f,0.329f);
 	public static Color gGameYellowColor = new Color(0.941f,0.831f,0.318f);
 
-	/// <summary>
-	/// The red button gets a blue value and the blue button a red one, as written.
-	/// </summary>
-	public static Color gRedButtonColor = new Color(0.408f,0.647f,0.953f);
-	public static Color gBlueButtonColor = new Color(0.937f, 0.522f, 0.49f);
+	public static Color gRedButtonColor = new Color(0.937f, 0.522f, 0.49f);
+	public static Color gBlueButtonColor = new Color(0.408f,0.647f,0.953f);
 	public static Color gGreenButtonColor = new Color(0.514f,0.741f,0.329f);
 	public static Color gYellowButtonColor = new Color(0.941f,0.831f,0.318f);
 

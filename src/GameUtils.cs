@@ -62,8 +62,8 @@ public class GameUtils
 
     public static Vector2 GetGameViewSize()
     {
-        float width = Screen.currentResolution.width;
-        float height = Screen.currentResolution.height;
+        float width = Screen.width;
+        float height = Screen.height;
 
         return new Vector2(width, height);
     }

@@ -83,7 +83,8 @@ public class MemoryBlockGameController : GameController
             if (Physics.Raycast(ray, out hit, float.PositiveInfinity))
             {
                 MemoryBlock block = hit.transform.GetComponent<MemoryBlock>();
-                if (block && block.enabled)
+                // A block still shown is being judged or was found already.
+                if (block && block.enabled && block.hidden)
                 {
                     StartCoroutine(CheckBlockAsync(block));
                 }
