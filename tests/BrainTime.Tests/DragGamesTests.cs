@@ -8,7 +8,7 @@ using static Harness;
 
 public class DragGamesTests
 {
-	static string Drag(Vector2 a, Vector2 b) => FormattableString.Invariant($"drag {a.x} {a.y} {b.x} {b.y}");
+	static string Drag(params Vector2[] p) => "drag " + string.Join(" ", p.Select(v => FormattableString.Invariant($"{v.x} {v.y}")));
 	static string Tap(Vector2 p) => FormattableString.Invariant($"tap {p.x} {p.y}");
 	static object Call(object o, string method, params object[] args) =>
 		o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
@@ -28,8 +28,9 @@ public class DragGamesTests
 		Vector2[] ca = Cells(a), cb = Cells(b);
 
 		Vector2 fit = cells.Select(x => x - ca[0]).First(t => ca.All(o => cells.Any(x => (x - t - o).magnitude < 5)));
-		// Dropped a little off the cells, it snaps onto them.
-		Harness.Run(Drag(a.transform.position, fit - Lift(a) + new Vector2(40, -30)), "wait 0.3");
+		// Dropped a little off the cells, once grown to board scale, it snaps onto them.
+		Vector2 drop = fit - Lift(a) + new Vector2(40, -30);
+		Harness.Run(Drag(a.transform.position, drop, drop), "wait 0.3");
 		Assert.Equal(10 * a.blockCount, Score);
 		Assert.True(((Vector2)a.transform.position - fit).magnitude < 1);
 
