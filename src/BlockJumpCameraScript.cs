@@ -41,9 +41,6 @@ public class BlockJumpCameraScript : MonoBehaviour {
 
         // Only Z follows the target; X and Y stay where the target was first set, so sideways lane
         // moves do not shake the view.
-        Vector3 p = new Vector3(mCameraBasePos.x, mCameraBasePos.y, mTarget.transform.position.z - mCameraOffset.z);
-
-
-        transform.position = p;
+        transform.position = new Vector3(mCameraBasePos.x, mCameraBasePos.y, mTarget.transform.position.z - mCameraOffset.z);
     }
 }

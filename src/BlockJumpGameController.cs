@@ -72,7 +72,7 @@ public class BlockJumpGameController : GameController {
         float distanceFromPlayer = 30.0f;
         float itemInterval = 3.0f;
 
-        int mCount = 0;
+        int rowCount = 0;
 
         while (!mGameStop) {
             yield return new WaitForSeconds(0.1f);
@@ -88,17 +88,16 @@ public class BlockJumpGameController : GameController {
                 // The int overload excludes the maximum, hence +1 so that lane x = 2 is included.
                 int xpos = Random.Range((int)mXRange.x, (int)mXRange.y + 1);
 
-                int btype = ((mPrevBlockType + 1) % (mMaxBlockTypes + 1));
-                mPrevBlockType = btype;
+                mPrevBlockType = (mPrevBlockType + 1) % (mMaxBlockTypes + 1);
 
                 // Every fifth row uses type 1 and all other rows use type 2, which overrides the
                 // cycled value set just above.
-                if (mCount % 5 == 4) {
+                if (rowCount % 5 == 4) {
                     mPrevBlockType = 1;
                 } else {
                     mPrevBlockType = 2;
                 }
-                mCount++;
+                rowCount++;
 
                 // 블록 생성
                 CreateBlock(mPrevBlockType, new Vector3(xpos, 0.5f, lastItemZPos));

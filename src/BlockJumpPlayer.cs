@@ -47,9 +47,9 @@ public class BlockJumpPlayer : MonoBehaviour {
         mZSpeed = speed;
     }
 
-    public void SetXRange(float xmin, float mmax) {
+    public void SetXRange(float xmin, float xmax) {
         mXMin = xmin;
-        mXMax = mmax;
+        mXMax = xmax;
     }
 
     public void Stop() {

@@ -50,9 +50,6 @@ public class BlockRaceCameraScript : MonoBehaviour
 
         // The camera locks X and Y at the base position and follows only the target's Z, keeping
         // the set distance.
-        Vector3 p = new Vector3(mCameraBasePos.x, mCameraBasePos.y, mTarget.transform.position.z - mCameraOffset.z);
-
-
-        transform.position = p;
+        transform.position = new Vector3(mCameraBasePos.x, mCameraBasePos.y, mTarget.transform.position.z - mCameraOffset.z);
     }
 }

@@ -120,7 +120,7 @@ public class BlockRaceGameController : GameController {
 		float distanceFromPlayer = 30.0f;
 		float itemInterval = 3.0f;
 
-		int mCount = 0;
+		int rowCount = 0;
 		while (!mGameStop) {
 			yield return new WaitForSeconds (0.1f);
 
@@ -137,16 +137,15 @@ public class BlockRaceGameController : GameController {
 				// Integer columns -2..2, since the int Random.Range upper bound is exclusive.
 				int pos = Random.Range ((int)mXRange.x, (int)mXRange.y + 1);
 
-				int newtype = (mPrevBlockType + 1) % (mMaxBlockTypes + 1);
-				mPrevBlockType = newtype;
-				// The cycled type is overwritten here: every fifth row (mCount % 5 == 4) gets type
+				mPrevBlockType = (mPrevBlockType + 1) % (mMaxBlockTypes + 1);
+				// The cycled type is overwritten here: every fifth row (rowCount % 5 == 4) gets type
 				// 1 and the rest get type 2.
-				if(mCount % 5  == 4) {
+				if(rowCount % 5  == 4) {
 					mPrevBlockType = 1;
 				} else{
 					mPrevBlockType = 2;
 				}
-				mCount++;
+				rowCount++;
 
 				CreateBlock (mPrevBlockType, new Vector3 (pos, 0.5f, lastItemZPos));
 
@@ -164,7 +163,7 @@ public class BlockRaceGameController : GameController {
 
 	private GameObject CreateBlock(int blocktype, Vector3 pos)
 	{
-		GameObject item = Instantiate (mItemBlockPrefab, pos, Quaternion.identity, mGameLayer.transform) as GameObject;
+		GameObject item = Instantiate (mItemBlockPrefab, pos, Quaternion.identity, mGameLayer.transform);
 		// Re-applies the position as local so that it is measured in mGameLayer space rather than
 		// world space.
 		item.transform.localPosition = pos;

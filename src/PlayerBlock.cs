@@ -48,7 +48,7 @@ public class PlayerBlock : MonoBehaviour {
 
 	public float	GetZSpeed()						{	return mZSpeed;						}
 	public void 	SetZSpeed(float speed)			{	mZSpeed = speed;					}
-	public void 	SetXRange(float xmin, float mmax){	mXMin = xmin; mXMax = mmax;			}
+	public void 	SetXRange(float xmin, float xmax){	mXMin = xmin; mXMax = xmax;			}
 
 	public void 	Stop()							{ mRigidbody.velocity = Vector3.zero; }
 
