@@ -88,8 +88,7 @@ public class ArithmeticGameController : GameController
 
     public override void OnCreateLevel(int step, GameFactor factor)
     {
-        List<string> expression = null;
-        expression = CreateArithmetic(factor.i1, factor.i2 == 1, factor.i3, factor.i4);
+        List<string> expression = CreateArithmetic(factor.i1, factor.i2 == 1, factor.i3, factor.i4);
 
         mMultiplyAnswerButton.gameObject.SetActive(mMultiplyUsed);
         mDivisionAnswerButton.gameObject.SetActive(mDivisionUsed);
@@ -168,24 +167,24 @@ public class ArithmeticGameController : GameController
                 operators.Add("/");
             }
 
-            int result, value2;
+            int value1, value2;
             string op = operators[Random.Range(0, operators.Count())];
-            // For division the left operand is value3 * value2, so the quotient is a whole number.
-            // Example: value3 = 2, value2 = 4 gives "8 / 4". Random.Range with ints excludes the
-            // upper bound, so value3 is 1 or 2.
+            // For division the left operand is quotient * value2, so the quotient is a whole number.
+            // Example: quotient = 2, value2 = 4 gives "8 / 4". Random.Range with ints excludes the
+            // upper bound, so quotient is 1 or 2.
             if (op == "/")
             {
-                int value3 = Random.Range(1, 3);
-                value2 = Random.Range(minnumber, maxnumber / value3);
-                result = value3 * value2;
+                int quotient = Random.Range(1, 3);
+                value2 = Random.Range(minnumber, maxnumber / quotient);
+                value1 = quotient * value2;
             }
             else
             {
                 value2 = Random.Range(minnumber, maxnumber + 1);
-                result = Random.Range(minnumber, maxnumber + 1);
+                value1 = Random.Range(minnumber, maxnumber + 1);
             }
 
-            expression.Add(result.ToString());
+            expression.Add(value1.ToString());
             expression.Add(op);
             expression.Add(value2.ToString());
 
@@ -206,14 +205,14 @@ public class ArithmeticGameController : GameController
     private void CreateTiles(List<string> infixexpression, int hiddencount)
     {
         // One tile is laid out per token, including "=" and the result, all in one row.
-        int mWidth = infixexpression.Count();
-        int mHeight = 1;
-        float mRatioX = 0.6f;
-        float mRatioY = 0.4f;
+        int cols = infixexpression.Count();
+        int rows = 1;
+        float topHeight = 0.6f;
+        float bottomHeight = 0.4f;
         Rect screenRect = ((RectTransform)transform).rect;
         // Tiles fill at most 70% of the width and are capped at 120 units. Example: a width of
         // 1000 with 9 tokens gives about 77.
-        float tileSize = Mathf.Min(screenRect.width * 0.7f / mWidth, screenRect.height * mRatioX * 0.8f / mHeight);
+        float tileSize = Mathf.Min(screenRect.width * 0.7f / cols, screenRect.height * topHeight * 0.8f / rows);
         tileSize = Mathf.Min(120, tileSize);
 
         Vector2 start = new Vector2(0, 0);
@@ -230,8 +229,8 @@ public class ArithmeticGameController : GameController
 
         // Shuffling picks at random which operator tiles start hidden.
         tilearray = tilearray.OrderBy(i => Random.value).ToList();
-        start.x = (screenRect.width - tilesize.x * mWidth - spacing * (mWidth - 1)) * 0.5f;
-        start.y = screenRect.height * mRatioY + (screenRect.height * mRatioX - tilesize.y * mHeight - spacing * (mHeight - 1)) * 0.5f;
+        start.x = (screenRect.width - tilesize.x * cols - spacing * (cols - 1)) * 0.5f;
+        start.y = screenRect.height * bottomHeight + (screenRect.height * topHeight - tilesize.y * rows - spacing * (rows - 1)) * 0.5f;
         for (int x = 0; x < infixexpression.Count(); x++)
         {
             Vector3 pos = new Vector3(start.x + x * (tilesize.x + spacing) + tilesize.x * 0.5f, start.y, 0);
@@ -250,14 +249,14 @@ public class ArithmeticGameController : GameController
             }
             else
             {
-                var tile = createTile(infixexpression[x], pos, new Vector3(tilesize.x, tilesize.y, 1), mExamplePanel.transform);
+                createTile(infixexpression[x], pos, new Vector3(tilesize.x, tilesize.y, 1), mExamplePanel.transform);
             }
         }
     }
 
     public ArithmeticTile createTile(string value, Vector3 pos, Vector3 scale, Transform parent)
     {
-        var go = Instantiate(mQuestionTilePrefab, pos, Quaternion.identity, parent) as GameObject;
+        var go = Instantiate(mQuestionTilePrefab, pos, Quaternion.identity, parent);
         RectTransform rect = (RectTransform)go.transform;
         rect.sizeDelta = new Vector2(scale.x, scale.y);
 
@@ -269,13 +268,11 @@ public class ArithmeticGameController : GameController
 
     public ArithmeticOpTile createOpTile(Vector3 pos, Vector3 scale, Transform parent)
     {
-        var go = Instantiate(mQuestionBlankTilePrefab, pos, Quaternion.identity, parent) as GameObject;
+        var go = Instantiate(mQuestionBlankTilePrefab, pos, Quaternion.identity, parent);
         RectTransform rect = (RectTransform)go.transform;
         rect.sizeDelta = new Vector2(scale.x, scale.y);
 
-        ArithmeticOpTile tile = go.GetComponent<ArithmeticOpTile>();
-
-        return tile;
+        return go.GetComponent<ArithmeticOpTile>();
     }
 
     private int GetNextHiddenOpTileIndex()
@@ -389,11 +386,9 @@ public class ArithmeticGameController : GameController
         {
             if (IsOperator(m))
             {
-                var mtop = m;
-
                 // At most one operator is popped per incoming one. Equal precedence pops, so
                 // same-level operators evaluate left to right.
-                if (stack.Count > 0 && IsPrecedence(stack[stack.Count - 1], mtop))
+                if (stack.Count > 0 && IsPrecedence(stack[stack.Count - 1], m))
                 {
                     expression.Add(stack[stack.Count - 1]);
                     stack.RemoveAt(stack.Count - 1);

@@ -81,9 +81,7 @@ public class BlockRotationBoard : MonoBehaviour {
 				bool b = blocks [randomfactor];
 				blocks.RemoveAt (randomfactor);
 
-				RotationBlock cloneblock = null;
-
-				cloneblock = CreateBlock (new Vector3 (bpos.x + i, bpos.y+j, 0.0f), b, mProblemLayer.transform);
+				RotationBlock cloneblock = CreateBlock (new Vector3 (bpos.x + i, bpos.y+j, 0.0f), b, mProblemLayer.transform);
 				// Problem tiles are disabled so taps on them are ignored by the tap handler.
 				cloneblock.enabled = false;
 				mBlocks.Add (cloneblock);
@@ -99,7 +97,7 @@ public class BlockRotationBoard : MonoBehaviour {
 
 	private RotationBlock CreateBlock(Vector3 pos, bool flag, Transform parent)
 	{
-		GameObject item = Instantiate (mBlockPrefab, pos, Quaternion.identity, parent) as GameObject;
+		GameObject item = Instantiate (mBlockPrefab, pos, Quaternion.identity, parent);
 		RotationBlock blockCtrl = item.GetComponent<RotationBlock> ();
 		item.transform.localPosition = pos;
 		item.transform.localRotation = Quaternion.identity;

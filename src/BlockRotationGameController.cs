@@ -25,7 +25,6 @@ public class BlockRotationGameController : GameController {
 		mCamera.enabled = true;
 
 		Vector2 vs = GameUtils.GetGameViewSize ();
-		float width = vs.x;
 		float height = vs.y;
 
 		mCamera.orthographic = true;
@@ -96,8 +95,8 @@ public class BlockRotationGameController : GameController {
 				block.SetHidden (false, true, 0.2f);
 			}).AppendInterval(0.3f).AppendCallback(()=> {
 				// Reward scales with board area; a 3x3 board gives (int)(10*4.5) = 45.
-				int a = (int)(10.0f * (mBlockBoard.boardSize.x * mBlockBoard.boardSize.y * 0.5f));
-				AddScore (a);
+				int score = (int)(10.0f * (mBlockBoard.boardSize.x * mBlockBoard.boardSize.y * 0.5f));
+				AddScore (score);
 				mAnswerCount ++;
 				// Level ends once every marked tile is found; levelling up needs zero misses.
 				if(mAnswerCount == mRightCount) {
@@ -120,8 +119,8 @@ public class BlockRotationGameController : GameController {
 				block.SetHidden (false, true, 0.2f);
 			}).AppendInterval(0.3f).AppendCallback(()=> {
 				// Penalty is half the reward; 3x3 gives (int)(-5*4.5) = -22.
-				int a = (int)(-5.0f * (mBlockBoard.boardSize.x * mBlockBoard.boardSize.y * 0.5f));
-				AddScore (a);
+				int score = (int)(-5.0f * (mBlockBoard.boardSize.x * mBlockBoard.boardSize.y * 0.5f));
+				AddScore (score);
 				block.SetHidden (true, true, 0.2f);
 
 			}).AppendInterval(0.22f).AppendCallback (() => {

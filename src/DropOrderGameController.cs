@@ -139,13 +139,13 @@ public class DropOrderGameController : GameController
         }
         for (int i = 0; i < factor.i1; ++i)
         {
-            int f = Random.Range(0, cells.Count);
+            int cellIndex = Random.Range(0, cells.Count);
             var go = Instantiate(mBlockPrefab, mBoard.transform);
             DropBlock block = go.GetComponent<DropBlock>();
-            block.index = cells[f];
+            block.index = cells[cellIndex];
             block.order = i;
             block.color = GameConfig.gGameBlueColor;
-            cells.RemoveAt(f);
+            cells.RemoveAt(cellIndex);
             // Each block waits above the board, out of the way, until its turn to fall.
             go.transform.localPosition = new Vector3(block.index.x, size, 0);
             go.SetActive(false);

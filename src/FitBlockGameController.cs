@@ -325,7 +325,7 @@ public partial class FitBlockGameController : GameController {
 
     public override List<LevelGameFactorList> GetLevelFactorListTable() {
 
-        List<LevelGameFactorList> factorList = new List<LevelGameFactorList> {
+        return new List<LevelGameFactorList> {
             new LevelGameFactorList(1, // 1 ~ 11
                 new GameFactor[]{
                     new GameFactor(1, 4, 4, 5, 3),
@@ -339,8 +339,6 @@ public partial class FitBlockGameController : GameController {
                 }
             ),
         };
-
-        return factorList;
     }
 
     public override void OnCreateLevel (int step, GameFactor factor)
@@ -524,9 +522,7 @@ public partial class FitBlockGameController : GameController {
             new Vector2 (cols/2, rows-1),
 		};
 
-        List<Vector2> points = orderedPos.OrderBy(i => Random.value).ToList();
-
-        return points;
+        return orderedPos.OrderBy(i => Random.value).ToList();
     }
 
     List<Partition> CreatePartition(int[,] boards, int count) {

@@ -53,15 +53,14 @@ public class MemoryBlockBoard : MonoBehaviour {
 				bool flag = memoryFlag[f];
 				memoryFlag.RemoveAt(f);
 
-				MemoryBlock memoryBlock = null;
-				memoryBlock = CreateBlock(new Vector3(offset.x+i, offset.y+j, 0f), flag);
+				MemoryBlock memoryBlock = CreateBlock(new Vector3(offset.x+i, offset.y+j, 0f), flag);
 				mBlocks.Add(memoryBlock);
 			}
 		}
 	}
 
 	private MemoryBlock CreateBlock(Vector3 pos, bool flag){
-		var go = Instantiate(mBlockPrefab, pos, Quaternion.identity, transform) as GameObject;
+		var go = Instantiate(mBlockPrefab, pos, Quaternion.identity, transform);
 		MemoryBlock memoryBlock = go.GetComponent<MemoryBlock> ();
 		// Instantiate treats pos as world space; this makes it local to the board.
 		go.transform.localPosition = pos;

@@ -107,8 +107,7 @@ public class SelectShapeColorGameController : GameController {
 	}
 
 	public override void OnCreateLevel(int step, GameFactor factor) {
-		RectTransform goParentRT = (RectTransform)transform;
-		mContentRect = goParentRT.rect;
+		mContentRect = ((RectTransform)transform).rect;
 
 		mTouchEnabled = true;
 		mCurrentBlock = null;
@@ -128,8 +127,7 @@ public class SelectShapeColorGameController : GameController {
 			return;
 
 		if (mCurrentBlock && Input.GetMouseButtonDown (0)) {
-			Vector2 pos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-			mTouchStartPos = pos;
+			mTouchStartPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 			mTouchDown = true;
 		}
 
@@ -168,8 +166,7 @@ public class SelectShapeColorGameController : GameController {
 	void SwipeBlock(int dir) {
 		// Touch stays off until the tween ends, so a block cannot be swiped twice.
 		mTouchEnabled = false;
-		RectTransform goParentRT = (RectTransform)transform;
-		Rect rect = goParentRT.rect;
+		Rect rect = ((RectTransform)transform).rect;
 		if (dir == -1)
 			mCurrentBlock.transform.DOMove (new Vector3 (mCurrentBlock.transform.position.x - rect.width, mCurrentBlock.transform.position.y, 0), 0.6f)
 				.OnComplete (() => {
@@ -186,7 +183,7 @@ public class SelectShapeColorGameController : GameController {
 
 	void OnBlockSwipeComplete(int dir) {
 		// Checked before mPrevBlock is replaced, since the rule compares with the last block.
-		bool r = CheckSamePropertyBlock (mPrevBlock, mPrevDir, mCurrentBlock, dir);
+		bool correct = CheckSamePropertyBlock (mPrevBlock, mPrevDir, mCurrentBlock, dir);
 
 		// Only the last block is kept, so at most two blocks stay alive.
 		if (mPrevBlock)
@@ -195,7 +192,7 @@ public class SelectShapeColorGameController : GameController {
 		mPrevBlock = mCurrentBlock;
 		mPrevDir = dir;
 
-		if (r) {
+		if (correct) {
 			AddScore (10);
 		} else {
 			AddScore (-10);

@@ -152,7 +152,7 @@ public class SpeedCountGameController : GameController {
 				Vector3 pos = new Vector3 ();
 				pos.x = Random.Range (-rect.width * 0.5f + padding, rect.width * 0.5f - padding);
 				pos.y = Random.Range (-rect.height * 0.5f + padding, rect.height * 0.5f - padding);
-				GameObject obj = Instantiate (mItemPrefab, mBoardPanel.transform) as GameObject;
+				GameObject obj = Instantiate (mItemPrefab, mBoardPanel.transform);
 				SpeedCountItem item = obj.GetComponent<SpeedCountItem> ();
 				item.transform.localPosition = new Vector3(pos.x, pos.y, 0);
 				item.gameObject.layer = mItemLayer;

@@ -130,9 +130,9 @@ public class SpeedTouchGameController : GameController
         {
             for (int c = 0; c < cols; ++c)
             {
-                int f = Random.Range(0, fruitFlags.Count);
-                bool fruit = fruitFlags[f];
-                fruitFlags.RemoveAt(f);
+                int index = Random.Range(0, fruitFlags.Count);
+                bool fruit = fruitFlags[index];
+                fruitFlags.RemoveAt(index);
 
                 var go = Instantiate(mTilePrefab, GameUtils.GetGridTilePosition(rect, cols, rows, c, r, size), Quaternion.identity, this.transform);
                 (go.transform as RectTransform).sizeDelta = new Vector2(size, size);
