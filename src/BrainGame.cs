@@ -124,7 +124,7 @@ public class BrainGame
 
 	public BrainGame CreateBrainGameInfo(string scenename, string gameid, BrainElement element, int[] levelPointTable, string leaderboardid, string displaytitle, string desc, string color, System.DateTime releaseTime)
 	{
-		BrainGame gameinfo = new BrainGame() 
+		return new BrainGame() 
 		{ 
 			mSceneName = scenename, 
 			mContentPrefabPath = scenename,
@@ -137,8 +137,6 @@ public class BrainGame
 			mLeaderboardID = leaderboardid,
 			mReleaseTime = releaseTime,
 		};
-
-		return gameinfo;
 	}
 
 	/// <summary>

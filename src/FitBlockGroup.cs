@@ -17,7 +17,7 @@ public class FitBlockGroup : MonoBehaviour {
 
     int mNumber;
     Vector3 mScaleOnBoard = new Vector3(1, 1, 1);
-    Vector3 mOrignalScale = new Vector3(1, 1, 1);
+    Vector3 mOriginalScale = new Vector3(1, 1, 1);
     Vector3 mOriginalPosition = new Vector3(0, 0, 0);
 
 
@@ -50,8 +50,8 @@ public class FitBlockGroup : MonoBehaviour {
     }
 
     public Vector3 originalScale {
-        get { return mOrignalScale; }
-        set { mOrignalScale = value; transform.localScale = value; }
+        get { return mOriginalScale; }
+        set { mOriginalScale = value; transform.localScale = value; }
     }
 
     public bool usedOnBoard {
@@ -77,7 +77,7 @@ public class FitBlockGroup : MonoBehaviour {
         selected = false;
         mIsUsedOnBoard = false;
         transform.DOMove(mOriginalPosition, 0.15f).SetEase(Ease.Linear);
-        transform.DOScale(mOrignalScale, 0.15f).SetEase(Ease.Linear);
+        transform.DOScale(mOriginalScale, 0.15f).SetEase(Ease.Linear);
     }
 
     /// <summary>

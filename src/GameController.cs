@@ -48,9 +48,7 @@ public class LevelGameFactorList {
         float f9 = greaterStepObject.f9 * rate + lessStepObject.f9 * (1.0f - rate);
         float f10 = greaterStepObject.f10 * rate + lessStepObject.f10 * (1.0f - rate);
 
-        GameFactor obj = new GameFactor(step, f1, f2, f3, f4, f5, f6, f7, f8, f9, f10);
-
-        return obj;
+        return new GameFactor(step, f1, f2, f3, f4, f5, f6, f7, f8, f9, f10);
     }
 
     /// <summary>
@@ -80,8 +78,7 @@ public class LevelGameFactorList {
             }
         }
         var o = factorList[factorList.Count - 1];
-        GameFactor obj = new GameFactor(step, o.f1, o.f2, o.f3, o.f4, o.f5, o.f6, o.f7, o.f8, o.f9, o.f10);
-        return obj;
+        return new GameFactor(step, o.f1, o.f2, o.f3, o.f4, o.f5, o.f6, o.f7, o.f8, o.f9, o.f10);
     }
 }
 
@@ -324,10 +321,10 @@ public abstract class GameController : MonoBehaviour {
     /// level tables, then mixed by how far level sits between them.
     /// </summary>
     public GameFactor GetGameFactor(int level, int step) {
-        List<LevelGameFactorList> ogl = GetLevelFactorListTable();
+        List<LevelGameFactorList> table = GetLevelFactorListTable();
 
-        LevelGameFactorList lessObject = GetLessThanLevelFactorList(ogl, level);
-        LevelGameFactorList greaterObject = GetGreaterThanLevelFactorList(ogl, level);
+        LevelGameFactorList lessObject = GetLessThanLevelFactorList(table, level);
+        LevelGameFactorList greaterObject = GetGreaterThanLevelFactorList(table, level);
 
         // Equal levels mean level is outside the table's range, so the nearest table is used
         // alone.
@@ -353,8 +350,7 @@ public abstract class GameController : MonoBehaviour {
         float f9 = b.f9 * rate + a.f9 * (1.0f - rate);
         float f10 = b.f10 * rate + a.f10 * (1.0f - rate);
 
-        GameFactor obj = new GameFactor(step, f1, f2, f3, f4, f5, f6, f7, f8, f9, f10);
-        return obj;
+        return new GameFactor(step, f1, f2, f3, f4, f5, f6, f7, f8, f9, f10);
     }
 
     LevelGameFactorList GetLessThanLevelFactorList(List<LevelGameFactorList> list, int level) {
@@ -379,8 +375,7 @@ public abstract class GameController : MonoBehaviour {
         var o = list[list.Count - 1];
         // Past the last table it copies its keyframes under the requested level, so the level
         // comparison above matches and no blending happens.
-        LevelGameFactorList obj = new LevelGameFactorList(level, o.factorList.ToArray());
-        return obj;
+        return new LevelGameFactorList(level, o.factorList.ToArray());
     }
 
     public int GetScore() {

@@ -20,7 +20,7 @@ public class GameRecordScene : BaseScene
     public void CreateList()
     {
         // Games are listed by best score, highest first.
-        List<BrainGame> gameList = ((IEnumerable<BrainGame>)BrainGame.shared().getGameList()).OrderByDescending(game => game.highscore).ToList();
+        List<BrainGame> gameList = BrainGame.shared().getGameList().OrderByDescending(game => game.highscore).ToList();
         for (int i = 0; i < gameList.Count; i++)
         {
             BrainGame game = gameList[i];

@@ -212,7 +212,7 @@ public class GameSession
         List<BrainGame> gameList = BrainGame.shared().getGameList();
 
         BrainScoreRecord currentBrainScore = new BrainScoreRecord();
-        currentBrainScore.version = Application.version;;
+        currentBrainScore.version = Application.version;
         currentBrainScore.timestamp = GameUtils.GetTimeStamp();
         
         foreach (BrainGame game in gameList)

@@ -118,10 +118,9 @@ public class GameUtils
     /// </summary>
     public static void SaveValidateValue(string key, int value)
     {
-        string tmp_string = SimpleIntEncrypt(value.ToString());
-        string tmp_string2 = Md5Sum("UNIQUETAG_" + tmp_string);
-        string tmp_string3 = tmp_string + "_" + tmp_string2;
-        PlayerPrefs.SetString(key, tmp_string3);
+        string letters = SimpleIntEncrypt(value.ToString());
+        string hash = Md5Sum("UNIQUETAG_" + letters);
+        PlayerPrefs.SetString(key, letters + "_" + hash);
     }
 
     /// <summary>
@@ -145,11 +144,11 @@ public class GameUtils
             string value = data.Substring(0, index);
             string md5 = data.Substring(index + 1);
 
-            string value2 = SimpleIntDecrypt(value);
-            string md52 = Md5Sum("UNIQUETAG_" + value);
+            string digits = SimpleIntDecrypt(value);
+            string expectedMd5 = Md5Sum("UNIQUETAG_" + value);
 
-            if (md5 == md52)
-                return int.Parse(value2);
+            if (md5 == expectedMd5)
+                return int.Parse(digits);
 
         }
 

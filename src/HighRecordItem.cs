@@ -7,7 +7,7 @@ public class HighRecordItem : MonoBehaviour
 	public Text mHighScore;
 	public Text mLevelText;
 	public Text mGameNameText;
-	private string mGamdID;
+	private string mGameID;
 	public delegate void OnClickHandler(string gameid);
 	public OnClickHandler clickHandler = null;
 
@@ -16,17 +16,17 @@ public class HighRecordItem : MonoBehaviour
 	/// </summary>
 	public string gameid {
 		set { 
-			mGamdID = value;
+			mGameID = value;
 			UpdateUI();
 		}
 		get { 
-			return mGamdID;
+			return mGameID;
 		}
 	}
 
 	public void UpdateUI()
 	{
-		BrainGame game = BrainGame.Find(mGamdID);
+		BrainGame game = BrainGame.Find(mGameID);
 
 		// When no game matches, the name text keeps its previous value and the level shows
 		// "Error".
@@ -41,7 +41,7 @@ public class HighRecordItem : MonoBehaviour
 	public void OnClicked()
 	{
 		if(clickHandler != null)
-			clickHandler(mGamdID);
+			clickHandler(mGameID);
 	}
 
 	/// <summary>

@@ -40,12 +40,11 @@ public class OptionScene : BaseScene {
     {   
         AudioManager.shared().PlayEffect(AudioManager.shared().mMenuAudio);
         
-        string tmp_menu_string = "Menu";
-		var tmp_evnt = new Dictionary<string, object>() {
+		var menu = new Dictionary<string, object>() {
 			{ "menu", "darkcube" }
 		};
         // The analytics event is sent before the app leaves for the store page.
-        Analytics.CustomEvent(tmp_menu_string, tmp_evnt);
+        Analytics.CustomEvent("Menu", menu);
 
         Application.OpenURL("market://details?id=com.elvetro.darkcube.e1");                    
     }

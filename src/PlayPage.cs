@@ -156,8 +156,7 @@ public class PlayPage : MonoBehaviour {
         mHUDDisplay.enablePause = true;
 
         if (GameSession.shared().currentGame != null) {
-            int gamelevel = GameSession.shared().currentGame.gamelevel;
-            mGameController.OnGameStart(gamelevel);
+            mGameController.OnGameStart(GameSession.shared().currentGame.gamelevel);
 
         } else {
             mGameController.OnGameStart(1);
@@ -190,18 +189,18 @@ public class PlayPage : MonoBehaviour {
         Object targetprefab = Resources.Load("Prefabs/" + prefabpath, typeof(GameObject));
 
         if (targetprefab != null) {
-            GameObject newButton = Instantiate(
+            GameObject obj = Instantiate(
                 targetprefab,
                 new Vector3(0, 0, 0),
                 Quaternion.identity,
                 parent
             ) as GameObject;
 
-            RectTransform rt = (RectTransform)newButton.transform;
+            RectTransform rt = (RectTransform)obj.transform;
             rt.offsetMin = new Vector2(0, 0);
             rt.offsetMax = new Vector2(0, 0);
 
-            return newButton;
+            return obj;
         } else {
             Debug.LogWarning(">>> There is no " + prefabpath + " prefab.");
             return null;

@@ -61,7 +61,7 @@ public class ScorePanel : MonoBehaviour
 
     void UpdateUI()
     {
-        mScoreText.text = mScorePrefix + mScore; ;
+        mScoreText.text = mScorePrefix + mScore;
         mBrainScoreText.text = "BQ " + mBrainScore;
         mBrainRateText.text = "RATE " + mBrainRate + " %";
     }
