@@ -183,7 +183,6 @@ public partial class ArrangeNumbersGameController : GameController {
             // Tiles swap with the empty slot only when the last clear motion was toward it;
             // otherwise the release snaps them back.
             if (mMoveTowardEmptyTile) {
-                float distanceFromPreviousPosition = (mSelectedTiles[0].transform.position - mSelectedTiles[0].originalPosition).magnitude;
                 for (int i = 0; i < mSelectedTiles.Count; i++) {
                     // mEmptyTile.index changes after each swap, so a multi-tile slide walks the
                     // gap along the selected tiles in list order.

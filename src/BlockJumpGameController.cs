@@ -67,7 +67,6 @@ public class BlockJumpGameController : GameController {
 
 
     IEnumerator CreateItemBlockAsync() {
-        float startTime = Time.time;
         float lastItemZPos = mPlayer.transform.localPosition.z + 10.0f;
         float distanceFromPlayer = 30.0f;
         float itemInterval = 3.0f;

@@ -114,8 +114,6 @@ public class BlockRaceGameController : GameController {
 	/// </summary>
 	private IEnumerator CreateItemBlockAsync()
 	{
-		float startTime = Time.time;
-
 		float lastItemZPos = mPlayer.transform.localPosition.z + 10.0f;
 		float distanceFromPlayer = 30.0f;
 		float itemInterval = 3.0f;

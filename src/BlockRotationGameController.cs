@@ -154,18 +154,15 @@ public class BlockRotationGameController : GameController {
 
 	public override void OnCreateLevel(int step, GameFactor factor)
 	{
-		Rect rect = ((RectTransform)this.transform).rect;
 		mAnswerCount = 0;
 		mMissCount = 0;
-		float blockSize = Mathf.Min (120.0f, Mathf.Min (rect.width * 0.8f / 4.0f, rect.height * 0.8f / 4.0f));
-
-		float blockSize2 = 120.0f;
+		float blockSize = 120.0f;
 
 		// mRightCount must equal the marked count given to CreateBlocks, or the level-complete
 		// check never matches.
 		mRightCount = factor.i3;
 		mBlockBoard.CreateBlocks (new Vector2(factor.i1, factor.i2), mRightCount);
-		mBlockBoard.transform.localScale = new Vector3(blockSize2, blockSize2, blockSize2);
+		mBlockBoard.transform.localScale = new Vector3(blockSize, blockSize, blockSize);
 
 		PlayLevel ();
 	}

@@ -78,7 +78,6 @@ public class CountBlockGameController : GameController {
         float visibleSize = 70.0f;
 
         Rect hostRect = GetComponent<RectTransform>().rect;
-        float width = hostRect.width;
         float height = hostRect.height;
 
         // i1 to i3 are the board's x, y and z size and i4 and i5 the block-count range; for step 1
