@@ -46,7 +46,7 @@ public class OptionScene : BaseScene {
         // The analytics event is sent before the app leaves for the store page.
         Analytics.CustomEvent("Menu", menu);
 
-        Application.OpenURL("market://details?id=com.elvetro.darkcube.e1");                    
+        Application.OpenURL("market://details?id=" + GameConfig.mDarkCubeGooglePlayAppID);                    
     }
 
 

@@ -36,10 +36,10 @@ public class Popup : MonoBehaviour
         Popup popup = null;
         Rect prect = ((RectTransform)parent).rect;
 
-        Object prefab = Resources.Load("Prefabs/UI/Popup") as GameObject;
+        GameObject prefab = Resources.Load("Prefabs/UI/Popup") as GameObject;
         if (prefab != null)
         {
-            GameObject obj = Object.Instantiate(prefab, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity, parent) as GameObject;
+            GameObject obj = Object.Instantiate(prefab, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity, parent);
             popup = obj.GetComponent<Popup>();
             popup.ShowMessage(message, callback, type);
         }

@@ -142,7 +142,7 @@ public class TitleScene : BaseScene {
         {
             // The prompt appears once 10 plays have passed since the last prompt and alerts are
             // still enabled.
-            if (GameManager.instance.gameData.disableReviewAlert == false && GameManager.instance.gameData.playCountAfterReviewAlert >= 10)
+            if (GameManager.instance.gameData.disableReviewAlert == false && GameManager.instance.gameData.playCountAfterReviewAlert >= GameConfig.mReviewAlertCount)
             {
                 Popup.Create(this.gameObject.transform, GameString.getString("REVIEW_MESSAGE"),
                                      Popup.PopupType.YesNoPopup, (int result) =>
