@@ -70,9 +70,9 @@ public class BlockBoard : MonoBehaviour {
         };
         mBlockBoardSize = size;
 
-        List<Color> colorPool2 = new List<Color>(colorPool);
+        List<Color> shuffledColors = new List<Color>(colorPool);
         // The colors are shuffled for each board, and the pool wraps after 19 blocks.
-        colorPool2 = colorPool2.OrderBy(i => Random.value).ToList();
+        shuffledColors = shuffledColors.OrderBy(i => Random.value).ToList();
 
         int totalBlocks = (int)size.x * (int)size.y * (int)size.z;
         int count = Mathf.Min(totalBlocks, Random.Range(min, max));
@@ -100,7 +100,7 @@ public class BlockBoard : MonoBehaviour {
                 continue;
             }
 
-            Block block = CreateBlock(new Vector3(ix, board[ix, iz], iz), colorPool2[i % colorPool2.Count]);
+            Block block = CreateBlock(new Vector3(ix, board[ix, iz], iz), shuffledColors[i % shuffledColors.Count]);
             board[ix, iz]++;
             mBlocks.Add(block);
         }

@@ -76,17 +76,17 @@ public class BlockRotationBoard : MonoBehaviour {
 			{
 				// Draws without replacement from the shuffled pool, so exactly count tiles are
 				// marked.
-				int randomfactor = Random.Range (0, blocks.Count);
+				int index = Random.Range (0, blocks.Count);
 
-				bool b = blocks [randomfactor];
-				blocks.RemoveAt (randomfactor);
+				bool memory = blocks [index];
+				blocks.RemoveAt (index);
 
-				RotationBlock cloneblock = CreateBlock (new Vector3 (bpos.x + i, bpos.y+j, 0.0f), b, mProblemLayer.transform);
+				RotationBlock cloneblock = CreateBlock (new Vector3 (bpos.x + i, bpos.y+j, 0.0f), memory, mProblemLayer.transform);
 				// Problem tiles are disabled so taps on them are ignored by the tap handler.
 				cloneblock.enabled = false;
 				mBlocks.Add (cloneblock);
 
-				cloneblock = CreateBlock (new Vector3 (bpos.x + i, bpos.y+j, 0.0f), b, mAnswerLayer.transform);
+				cloneblock = CreateBlock (new Vector3 (bpos.x + i, bpos.y+j, 0.0f), memory, mAnswerLayer.transform);
 				// Answer tiles start face-down instantly.
 				cloneblock.SetHidden (true, false, 0.0f);
 

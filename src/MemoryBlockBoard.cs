@@ -49,9 +49,9 @@ public class MemoryBlockBoard : MonoBehaviour {
 				// Drawing and removing a random entry from the pool shuffles the flags, so exactly
 				// count tiles become memory tiles. If count exceeds the cell total, every tile
 				// does.
-				int f = Random.Range(0, memoryFlag.Count);
-				bool flag = memoryFlag[f];
-				memoryFlag.RemoveAt(f);
+				int index = Random.Range(0, memoryFlag.Count);
+				bool flag = memoryFlag[index];
+				memoryFlag.RemoveAt(index);
 
 				MemoryBlock memoryBlock = CreateBlock(new Vector3(offset.x+i, offset.y+j, 0f), flag);
 				mBlocks.Add(memoryBlock);

@@ -124,9 +124,9 @@ public class SpeedCountGameController : GameController {
 			}
 			// A draw of at least 0.1 means the remainder can fall to zero, which ends the loop
 			// early with fewer kinds.
-			float f = Random.Range (0.1f, factor);
-			weights.Add (f);
-			factor -= f;
+			float weight = Random.Range (0.1f, factor);
+			weights.Add (weight);
+			factor -= weight;
 			if (factor <= 0)
 				break;
 		}
