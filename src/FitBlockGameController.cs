@@ -564,7 +564,7 @@ public partial class FitBlockGameController : GameController {
         regions = regions.OrderBy(i => Random.value).ToList();
         
         for (int i = 0; i < regions.Count(); i++) {
-            List<Vector2> allIndex = GetAdjacentRegionNumber(boards, regions[i], size);
+            List<Vector2> allIndex = GetAdjacentFreeCells(boards, regions[i], size);
 
             if (allIndex.Count() > 0) {
                 var rnd = Random.Range(0, allIndex.Count());
@@ -583,7 +583,7 @@ public partial class FitBlockGameController : GameController {
     /// The free cells next to the region, up, down, left or right, that keep its bounding box
     /// within size. The set removes duplicates.
     /// </summary>
-    List<Vector2> GetAdjacentRegionNumber(int[,] boards, BlockRegion region, Vector2 size) {
+    List<Vector2> GetAdjacentFreeCells(int[,] boards, BlockRegion region, Vector2 size) {
 
         HashSet<Vector2> set = new HashSet<Vector2>();
 
